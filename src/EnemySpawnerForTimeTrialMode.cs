@@ -1,0 +1,116 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Endless spawner for time trial. Its delay and speed grow with the total spawn count.
+/// </summary>
+public class EnemySpawnerForTimeTrialMode : MonoBehaviour {
+
+    private GameManager _refGameManger;
+	
+	// Use this for initialization
+	void Start () {
+		if (_refGameManger == null) {			
+			 _refGameManger = GameObject.FindGameObjectWithTag ("GameManager").GetComponent<GameManager> ();		
+		}
+	}
+
+	public  int counter;
+	
+    public GameObject skullEyes;
+    public void LevelReseter()
+    {
+	    counter = 0;
+    }	
+    /// <summary>
+    /// Starts one spawn step. Each step calls this again, so the chain continues until the game
+    /// pauses or ends.
+    /// </summary>
+    public void ZombieSpawner()
+    {
+	    StartCoroutine(ZombiePaidaKaro());
+    }
+
+    IEnumerator ZombiePaidaKaro()
+    {
+	    // When paused or over, the coroutine ends without re-scheduling, and spawning stops until
+	    // ZombieSpawner is called again.
+	    if (_refGameManger.isGameStarts && ! _refGameManger.isGamePause && !_refGameManger.isGameOver)
+	    {
+	        int temp = Random.Range(1, 5);
+	        if (temp == 1 || temp == 3 || temp == 4)
+	        {
+		        GameObject zombie = Instantiate(Resources.Load("Zombies/EZ_0" + Random.Range(1, 9)), new Vector3(0, 0, 0),
+			        Quaternion.Euler(0, 0, 0)) as GameObject;
+		        zombie.tag = "Zombie";
+		        zombie.GetComponent<ZombieMovement>().ZombieLineSwitcher();
+		        SetPostionsOfGeneratedZmobies(zombie);
+	        }
+	        else
+	        {
+		        GameObject neighbours =
+			        Instantiate(Resources.Load("FriendlyZombie/FZ_00"), new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0)) as
+				        GameObject;
+		        neighbours.tag = "Neighbours";
+		        neighbours.GetComponent<ZombieMovement>().ZombieLineSwitcher();
+		        SetPostionsOfGeneratedZmobies(neighbours);
+	        }
+	        counter++;
+	        // The delay drops by 0.03 s per spawn. After 10 spawns it is 2.1 s, and at 80 spawns
+	        // it reaches zero.
+	        yield return new WaitForSeconds((2.40f - 0.03f*counter));
+	        ZombieSpawner();
+	    }
+    }
+   
+
+    private void SetPostionsOfGeneratedZmobies(GameObject genZombies)
+    {
+        genZombies.transform.parent = FindObjectOfType<UIRoot>().transform;
+        genZombies.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+        if (genZombies.GetComponent<ZombieMovement>().zombieType == 9)
+        {
+            genZombies.transform.localPosition = new Vector3(Random.Range(-100, 100), Random.Range(-200, 0), 0);
+            genZombies.tag = "Hand";
+        }
+        else
+        {
+            // temp is 1 to 9, so the centre lane gets 3 in 9 spawns, the ±50 lanes 2 in 9 each,
+            // and the ±100 lanes 1 in 9 each.
+            int temp = Random.Range(1, 10);
+            if (temp == 1)
+            {
+                genZombies.transform.localPosition = new Vector3(-100, 330, 0);
+            }
+            else if (temp == 2 || temp == 6)
+            {
+                genZombies.transform.localPosition = new Vector3(-50, 330, 0);
+            }
+            else if (temp == 3 || temp == 7 || temp == 8)
+            {
+                genZombies.transform.localPosition = new Vector3(0, 330, 0);
+            }
+            else if (temp == 4 || temp == 9)
+            {
+                genZombies.transform.localPosition = new Vector3(50, 330, 0);
+            }
+            else if (temp == 5)
+            {
+                genZombies.transform.localPosition = new Vector3(100, 330, 0);
+            }
+
+        }
+	    // Speed grows with the spawn count. At counter 1 it is (0.002 + 0.03 × 62) / 500 ≈
+	    // 0.003724.
+	    genZombies.GetComponent<ZombieMovement>().movementFactor = (0.002f + 0.03f*(61+counter))/500.0f;
+		if (ismeatlureEffected)
+		{
+			genZombies.GetComponent<ZombieMovement>().EatMeatLure();
+			ismeatlureEffected = false;
+		}
+
+
+    }
+
+    public bool ismeatlureEffected;
+}
