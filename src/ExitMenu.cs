@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Exit dialog.
+/// </summary>
+public class ExitMenu : MonoBehaviour {
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Stage-completed screen.
+/// </summary>
+public class GameCompleted : MonoBehaviour {
+}
