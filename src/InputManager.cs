@@ -109,8 +109,9 @@ public class InputManager : MonoBehaviour {
 
     void HandSetVibrate()
     {
-        if (PlayerPrefs.GetInt("Vibration") == 1)
+        if (PlayerPrefs.GetInt("Vibration", 1) == 1)
         {
+            Handheld.Vibrate();
         }
     }
 

@@ -103,4 +103,30 @@ public abstract class Play : IDisposable
 		Click ("Stage" + stage, "StageBtnClicked");
 		Wait (0.1f);
 	}
+
+	/// <summary>Taps each hostile creature on screen once, a frame at a time, until done or the time is up.</summary>
+	protected static bool KillAll (Func<bool> done, float maxSeconds)
+	{
+		System.Collections.Generic.HashSet<GameObject> tapped = new System.Collections.Generic.HashSet<GameObject> ();
+		for (int frame = 0; frame < maxSeconds * 60; frame++) {
+			if (done ()) {
+				return true;
+			}
+			GameObject target = Array.Find (GameObject.FindGameObjectsWithTag ("Zombie"), z => !tapped.Contains (z) && OnScreen (z))
+			                    ?? Array.Find (GameObject.FindGameObjectsWithTag ("Hand"), z => !tapped.Contains (z));
+			if (target != null) {
+				tapped.Add (target);
+				Tap (target);
+			} else {
+				Engine.Step ();
+			}
+		}
+		return done ();
+	}
+
+	protected static bool OnScreen (GameObject go)
+	{
+		float y = Camera.main.WorldToScreenPoint (go.transform.position).y;
+		return y > 0 && y < 800;
+	}
 }
