@@ -46,12 +46,13 @@ public class EnemySpawner : MonoBehaviour {
 
     private int selectedLevel;
     /// <summary>
-    /// Clears per-level wave state before a new level starts. currentwaveNo and isOnceStarted are
-    /// not reset here.
+    /// Clears per-level wave state before a new level starts, so its waves count from 1 again.
+    /// isOnceStarted is not reset here.
     /// </summary>
     public void LevelReseter()
     {
         isLastWave = false;
+        currentwaveNo = 1;
         counter = 0;
         wavesNumberInSelectedLevel = 0;
         totalZombiesInSeledtedLevel = 0;

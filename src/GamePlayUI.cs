@@ -124,8 +124,9 @@ public class GamePlayUI : MonoBehaviour {
     }
 
 	void Update () {
-		// If totalWaves is 0, the float division gives NaN or infinity instead of throwing.
-		lbl_waveNo.value = (float)currentWave/(float)totalWaves;
+		// The wave count is the stage's, which the spawner gives GameManager. If it is 0, the float
+		// division gives NaN or infinity instead of throwing.
+		lbl_waveNo.value = (float)currentWave/(float)_refGameManager.totalWaves;
 		lbl_score.text = ("Score:\n" + currScore).ToString();
 
 		lbl_level.text = "Level:\n" + FindObjectOfType<GameManager>().selectedStageStoryMode.ToString();

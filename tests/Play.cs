@@ -104,24 +104,25 @@ public abstract class Play : IDisposable
 		Wait (0.1f);
 	}
 
-	/// <summary>Taps each hostile creature on screen once, a frame at a time, until done or the time is up.</summary>
+	/// <summary>Taps each living hostile creature on screen, a frame at a time, until done or the time is up.</summary>
 	protected static bool KillAll (Func<bool> done, float maxSeconds)
 	{
-		System.Collections.Generic.HashSet<GameObject> tapped = new System.Collections.Generic.HashSet<GameObject> ();
-		for (int frame = 0; frame < maxSeconds * 60; frame++) {
-			if (done ()) {
-				return true;
-			}
-			GameObject target = Array.Find (GameObject.FindGameObjectsWithTag ("Zombie"), z => !tapped.Contains (z) && OnScreen (z))
-			                    ?? Array.Find (GameObject.FindGameObjectsWithTag ("Hand"), z => !tapped.Contains (z));
+		for (int frame = 0; frame < maxSeconds * 60 && !done (); frame++) {
+			GameObject target = Array.Find (GameObject.FindGameObjectsWithTag ("Zombie"), Alive)
+			                    ?? Array.Find (GameObject.FindGameObjectsWithTag ("Hand"), Alive);
 			if (target != null) {
-				tapped.Add (target);
 				Tap (target);
 			} else {
 				Engine.Step ();
 			}
 		}
 		return done ();
+	}
+
+	protected static bool Alive (GameObject creature)
+	{
+		string sprite = creature.GetComponent<UISprite> ().spriteName;
+		return OnScreen (creature) && sprite != "die_00" && sprite != "skeleton";
 	}
 
 	protected static bool OnScreen (GameObject go)

@@ -102,7 +102,12 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static readonly System.Random source = new System.Random ();
+		static System.Random source = new System.Random ();
+
+		/// <summary>Setting it makes the numbers that follow repeatable.</summary>
+		public static int seed {
+			set { source = new System.Random (value); }
+		}
 
 		/// <summary>min to max - 1.</summary>
 		public static int Range (int min, int max)
