@@ -47,6 +47,11 @@ public class GameOver : MonoBehaviour {
 			}
 		}
 
+		// The round's score goes to the leaderboard.
+		if(FindObjectOfType<leaderboard_implementation>() && FindObjectOfType<GamePlayUI>()){
+			FindObjectOfType<leaderboard_implementation>().submit_scores(FindObjectOfType<GamePlayUI>().currScore);
+		}
+
 		// Each colour's chain unlocks at most one tier and only when the saved count equals the
 		// threshold exactly; a count that skips past 50, 200, 1000, 10000, 25000 or 100000 unlocks
 		// nothing for that tier here.

@@ -16,9 +16,15 @@ public abstract class Play : IDisposable
 	protected Play ()
 	{
 		Console.SetOut (console);
+		NewStart ();
+	}
+
+	/// <summary>A new start of the program, with no saved settings unless a file is kept.</summary>
+	protected static void NewStart ()
+	{
 		Engine.Reset ();
 		PlayerPrefs.DeleteAll ();
-		// A new start of the program: the scripts' static fields are as they were compiled.
+		// The scripts' static fields are as they were compiled.
 		foreach (Type type in typeof (GameManager).Assembly.GetTypes ()) {
 			if (type.Namespace == null && typeof (MonoBehaviour).IsAssignableFrom (type)) {
 				foreach (FieldInfo field in type.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) {

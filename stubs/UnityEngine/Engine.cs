@@ -76,6 +76,7 @@ namespace UnityEngine
 			levelToLoad = -1;
 			building = 0;
 			Time.timeScale = 1f;
+			PlayerPrefs.file = null;
 		}
 
 		/// <summary>One frame: Start, Update, coroutines, invokes, triggers, destroys, a level load.</summary>

@@ -53,7 +53,7 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		static readonly Dictionary<string, int> values = new Dictionary<string, int> ();
-		static string file;
+		internal static string file;
 
 		internal static void Open (string path)
 		{
