@@ -48,7 +48,7 @@ public class GameOver : MonoBehaviour {
 		}
 
 		// The round's score goes to the leaderboard.
-		if(FindObjectOfType<leaderboard_implementation>() && FindObjectOfType<GamePlayUI>()){
+		if(FindObjectOfType<leaderboard_implementation>()){
 			FindObjectOfType<leaderboard_implementation>().submit_scores(FindObjectOfType<GamePlayUI>().currScore);
 		}
 

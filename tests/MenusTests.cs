@@ -124,9 +124,7 @@ public class MenusTests : Play
 	{
 		PlayerPrefs.SetInt ("TotalUnlockedStages", 4);
 		Start ();
-		Click ("MainMenu", "PlayBtn");
-		Wait (0.5f);
-		Click ("Store", "Btn_Play");
+		OpenModeSelector ();
 		ModeSelectorUIController selector = Find<ModeSelectorUIController> ();
 		Assert.Equal ("keep-out", selector.btnSprite [0].normalSprite);
 		Assert.Equal ("keep-out", selector.btnSprite [1].normalSprite);
@@ -142,9 +140,7 @@ public class MenusTests : Play
 		Assert.False (Shown ("ModeSelector"));
 
 		PlayerPrefs.SetInt ("TotalUnlockedStages", 6);
-		Click ("MainMenu", "PlayBtn");
-		Wait (0.5f);
-		Click ("Store", "Btn_Play");
+		OpenModeSelector ();
 		Wait (0.1f);
 		selector = Find<ModeSelectorUIController> ();
 		Assert.Equal ("keep-out", selector.btnSprite [0].normalSprite);
@@ -164,9 +160,7 @@ public class MenusTests : Play
 	{
 		PlayerPrefs.SetInt ("TotalUnlockedStages", 11);
 		Start ();
-		Click ("MainMenu", "PlayBtn");
-		Wait (0.5f);
-		Click ("Store", "Btn_Play");
+		OpenModeSelector ();
 		Assert.Equal ("time-mode", Find<ModeSelectorUIController> ().btnSprite [0].normalSprite);
 		Click ("ModeSelector", "StoryMode");
 		Wait (0.6f);
@@ -183,9 +177,7 @@ public class MenusTests : Play
 		PlayerPrefs.SetInt ("TotalUnlockedStages", 22);
 		PlayerPrefs.SetInt ("StarsAchievedInThisLevel_2", 2);
 		Start ();
-		Click ("MainMenu", "PlayBtn");
-		Wait (0.5f);
-		Click ("Store", "Btn_Play");
+		OpenModeSelector ();
 		Click ("ModeSelector", "StoryMode");
 		Wait (0.6f);
 		StageClicked two = GameObject.Find ("Stage2").GetComponent<StageClicked> ();

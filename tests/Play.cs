@@ -98,12 +98,18 @@ public abstract class Play : IDisposable
 		return UnityEngine.Object.FindObjectOfType<T> ();
 	}
 
-	/// <summary>From the main menu through the store and mode selector into story stage n.</summary>
-	protected static void StartStory (int stage)
+	/// <summary>From the main menu through the store to the mode selector.</summary>
+	protected static void OpenModeSelector ()
 	{
 		Click ("MainMenu", "PlayBtn");
 		Wait (0.5f);
 		Click ("Store", "Btn_Play");
+	}
+
+	/// <summary>From the main menu through the mode selector into story stage n.</summary>
+	protected static void StartStory (int stage)
+	{
+		OpenModeSelector ();
 		Click ("ModeSelector", "StoryMode");
 		Wait (0.6f);
 		Click ("Stage" + stage, "StageBtnClicked");

@@ -107,9 +107,7 @@ public class PlayTests : Play
 	{
 		PlayerPrefs.SetInt ("TotalUnlockedStages", 5);
 		Start ();
-		Click ("MainMenu", "PlayBtn");
-		Wait (0.5f);
-		Click ("Store", "Btn_Play");
+		OpenModeSelector ();
 		Click ("ModeSelector", "SurvivalMode");
 		Wait (0.6f);
 		Assert.True (Shown ("GamePlayUI"));
@@ -129,9 +127,7 @@ public class PlayTests : Play
 	{
 		PlayerPrefs.SetInt ("TotalUnlockedStages", 10);
 		Start ();
-		Click ("MainMenu", "PlayBtn");
-		Wait (0.5f);
-		Click ("Store", "Btn_Play");
+		OpenModeSelector ();
 		Click ("ModeSelector", "TimeTrailMode");
 		Wait (0.6f);
 		GamePlayUI ui = Find<GamePlayUI> ();

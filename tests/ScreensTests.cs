@@ -36,7 +36,8 @@ public class ScreensTests : Play
 		Assert.Equal (15, Find<EnemySpawner> ().totalZombiesInSeledtedLevel);
 		Assert.True (GameObject.FindGameObjectWithTag ("Zombie"));
 
-		KillAll (() => Shown ("GameCompleted"), 90);
+		Assert.True (KillAll (() => Shown ("GameCompleted"), 90));
+		Assert.Equal (1f, Find<GamePlayUI> ().lbl_waveNo.value);
 		Click ("GameCompleted", "Home");
 		Assert.True (Shown ("MainMenu"));
 		Assert.False (Shown ("GamePlayUI"));

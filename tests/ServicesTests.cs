@@ -83,18 +83,14 @@ public class ServicesTests : Play
 		Assert.Equal (2, Count (output, "_MainMenu"));
 		Assert.Contains ("_Store", output);
 
-		Click ("MainMenu", "PlayBtn");
-		Wait (0.5f);
-		Click ("Store", "Btn_Play");
+		OpenModeSelector ();
 		Click ("ModeSelector", "SurvivalMode");
 		Wait (0.6f);
 		Assert.Contains ("_SurvivalMode", Output ());
 		Click ("GamePlayUI", "Btn_Pause");
 		Click ("PausedMenu", "Home");
 		Wait (0.1f);
-		Click ("MainMenu", "PlayBtn");
-		Wait (0.5f);
-		Click ("Store", "Btn_Play");
+		OpenModeSelector ();
 		Click ("ModeSelector", "TimeTrailMode");
 		Wait (0.6f);
 		Assert.Contains ("_TimeTrail", Output ());

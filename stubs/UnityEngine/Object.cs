@@ -70,7 +70,7 @@ namespace UnityEngine
 
 		public static T FindObjectOfType<T> () where T : Object
 		{
-			foreach (Component c in Engine.components.ToArray ()) {
+			foreach (Component c in Engine.components) {
 				if (c is T && c && c.gameObject.activeInHierarchy) {
 					return (T)(object)c;
 				}

@@ -14,10 +14,6 @@ namespace UnityEngine
 		public static float deltaTime {
 			get { return timeScale / 60f; }
 		}
-
-		public static float time {
-			get { return (float)Engine.time; }
-		}
 	}
 
 	public static class Input

@@ -40,11 +40,6 @@ namespace UnityEngine
 			t = t < 0f ? 0f : (t > 1f ? 1f : t);
 			return new Vector3 (a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
 		}
-
-		public override string ToString ()
-		{
-			return "(" + x.ToString ("0.##") + ", " + y.ToString ("0.##") + ", " + z.ToString ("0.##") + ")";
-		}
 	}
 
 	public struct Quaternion
@@ -123,7 +118,6 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0,
 		Escape = 27
 	}
 
