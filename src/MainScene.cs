@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public static class MainScene
 {
-	public const int StagesPerPanel = 20;
+	const int StagesPerPanel = 20;
 
 	/// <summary>Level 0, in the order the engine starts its objects.</summary>
 	public static void Build ()

@@ -10,6 +10,15 @@ public class ServicesTests : Play
 		return text.Split (new[] { part }, StringSplitOptions.None).Length - 1;
 	}
 
+	/// <summary>Three hits end the round with the game-over screen.</summary>
+	static void LoseAllLives ()
+	{
+		for (int i = 0; i < 3; i++) {
+			Find<GameManager> ().RemainingLives ();
+		}
+		Wait (0.1f);
+	}
+
 	[Fact]
 	public void BannerShowsInMenusAndInterstitialsOnModeChoiceAndHome ()
 	{
@@ -38,10 +47,7 @@ public class ServicesTests : Play
 		Click ("GamePlayUI", "Btn_Pause");
 		Click ("PausedMenu", "Restart");
 		Assert.Contains ("[heyzap] interstitial shown", Output ());
-		Find<GameManager> ().RemainingLives ();
-		Find<GameManager> ().RemainingLives ();
-		Find<GameManager> ().RemainingLives ();
-		Wait (0.1f);
+		LoseAllLives ();
 		Output ();
 		Click ("GameOver", "Home");
 		Assert.Contains ("Interstitial is not ready yet", Output ());
@@ -61,10 +67,7 @@ public class ServicesTests : Play
 		KillAll (() => Find<GameManager> ().zombieKilled == 2, 10);
 		int score = Find<GamePlayUI> ().currScore;
 		Assert.Equal (30, score);
-		Find<GameManager> ().RemainingLives ();
-		Find<GameManager> ().RemainingLives ();
-		Find<GameManager> ().RemainingLives ();
-		Wait (0.1f);
+		LoseAllLives ();
 		Click ("leaderboard_implementation", "show_leads");
 		Assert.Contains ("[play games] leaderboard LEADERBOARD_ID_PLACEHOLDER: 30", Output ());
 	}
