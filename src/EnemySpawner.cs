@@ -46,11 +46,13 @@ public class EnemySpawner : MonoBehaviour {
 
     private int selectedLevel;
     /// <summary>
-    /// Clears per-level wave state before a new level starts, so its waves count from 1 again.
+    /// Clears per-level wave state before a new level starts, so its waves count from 1 again and
+    /// the old level's pending last-wave call does not start the new level's last wave.
     /// isOnceStarted is not reset here.
     /// </summary>
     public void LevelReseter()
     {
+        CancelInvoke("GenerateLastWaveAfterDelay");
         isLastWave = false;
         currentwaveNo = 1;
         counter = 0;
@@ -185,7 +187,8 @@ public class EnemySpawner : MonoBehaviour {
 
     /// <summary>
     /// Re-schedules itself every second while any object tagged "Zombie" is still present. The
-    /// isLastWave check stops the final-wave banner from being created twice.
+    /// isLastWave check comes before any coroutine is stopped, so a repeat neither stops the last
+    /// wave's spawning nor creates the final-wave banner twice.
     /// </summary>
     private void GenerateLastWaveAfterDelay()
     {
@@ -201,13 +204,13 @@ public class EnemySpawner : MonoBehaviour {
         {
             return;
         }
-        // Stops any pending spawn coroutine before the last wave begins, so two spawn chains do
-        // not run at once.
-        StopAllCoroutines();
         if (isLastWave)
         {
             return;
         }
+        // Stops any pending spawn coroutine before the last wave begins, so two spawn chains do
+        // not run at once.
+        StopAllCoroutines();
         Debug.Log("Last Wave");
         isLastWave = true;
         GameObject zombieGenerator = Instantiate(Resources.Load("UI/FinalWaveGenerator"), new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;

@@ -240,8 +240,8 @@ public class ZombieMovement : MonoBehaviour
 
         if (other.collider.tag == "DiePosition")
         {
-            // A friendly creature reaching the bottom counts toward stage completion. Hostile ones
-            // cost a life but are not removed here.
+            // A friendly creature reaching the bottom counts toward stage completion. A hostile
+            // zombie costs a life and is removed; a hand costs a life.
             if (this.gameObject.tag == "Neighbours")
             {
                 _refGameManger.friendlyZombieKilled++;
@@ -253,6 +253,7 @@ public class ZombieMovement : MonoBehaviour
 			}
 			else if (this.gameObject.tag == "Zombie") {
 				_refGameManger.RemainingLives();
+				Destroy(this.gameObject);
 			}
         }
         if (other.collider.tag == "Current")

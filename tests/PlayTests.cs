@@ -74,6 +74,25 @@ public class PlayTests : Play
 	}
 
 	[Fact]
+	public void AStoryStageEndsAfterAZombieReachesTheBottomAndTheRestAreTappedLate ()
+	{
+		UnityEngine.Random.seed = 1;
+		Start ();
+		StartStory (1);
+		GameManager manager = Find<GameManager> ();
+		Assert.True (WaitFor (() => manager.totalLives == 2, 15));
+		Assert.True (Defend (() => Shown ("GameCompleted"), 90));
+		// Completed only once all are accounted for: the one that reached the bottom is not tapped again.
+		Assert.DoesNotContain (GameObject.FindGameObjectsWithTag ("Zombie"), Alive);
+		Assert.Equal (2, PlayerPrefs.GetInt ("StarsAchievedInThisLevel_1"));
+
+		Click ("GameCompleted", "Next");
+		Assert.True (WaitFor (() => manager.totalLives == 2, 15));
+		Assert.True (Defend (() => Shown ("GameCompleted"), 90));
+		Assert.Equal (2, PlayerPrefs.GetInt ("StarsAchievedInThisLevel_2"));
+	}
+
+	[Fact]
 	public void HandsCostALifeUnlessTappedWithinThreeSeconds ()
 	{
 		UnityEngine.Random.seed = 3;
