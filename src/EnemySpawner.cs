@@ -46,13 +46,15 @@ public class EnemySpawner : MonoBehaviour {
 
     private int selectedLevel;
     /// <summary>
-    /// Clears per-level wave state before a new level starts, so its waves count from 1 again and
-    /// the old level's pending last-wave call does not start the new level's last wave.
-    /// isOnceStarted is not reset here.
+    /// Clears per-level wave state before a new level starts, so its waves count from 1 again, the
+    /// old level's spawn chain and pending last-wave calls stop, and a kill restarts spawning again.
     /// </summary>
     public void LevelReseter()
     {
+        StopAllCoroutines();
         CancelInvoke("GenerateLastWaveAfterDelay");
+        CancelInvoke("ZombieGeneratorFromWave");
+        isOnceStarted = false;
         isLastWave = false;
         currentwaveNo = 1;
         counter = 0;

@@ -20,6 +20,7 @@ public class EnemySpawnerForTimeTrialMode : MonoBehaviour {
     public GameObject skullEyes;
     public void LevelReseter()
     {
+	    StopAllCoroutines();
 	    counter = 0;
     }	
     /// <summary>
@@ -56,9 +57,9 @@ public class EnemySpawnerForTimeTrialMode : MonoBehaviour {
 		        SetPostionsOfGeneratedZmobies(neighbours);
 	        }
 	        counter++;
-	        // The delay drops by 0.03 s per spawn. After 10 spawns it is 2.1 s, and at 80 spawns
-	        // it reaches zero.
-	        yield return new WaitForSeconds((2.40f - 0.03f*counter));
+	        // The delay drops by 0.03 s per spawn. After 10 spawns it is 2.1 s, and from 57 spawns
+	        // on it stays at 0.7 s, the story's shortest delay.
+	        yield return new WaitForSeconds(Mathf.Max(2.40f - 0.03f*counter, 0.7f));
 	        ZombieSpawner();
 	    }
     }

@@ -388,7 +388,7 @@ public class GameManager : MonoBehaviour
 										// Uses at least rather than exact equality, so the losing
 										// hit can itself end the stage when it covers the last
 										// zombie.
-										if (_refEnemySpawner.totalZombiesInSeledtedLevel <= zombieKilled + _refEnemySpawner.totalfriendlyZombieGenerated + (3 - totalLives)) {
+										if (_refEnemySpawner.totalZombiesInSeledtedLevel <= zombieKilled + friendlyZombieKilled + (3 - totalLives)) {
 												GameCompleted ();
 										}
 								}

@@ -52,104 +52,103 @@ public class GameOver : MonoBehaviour {
 			FindObjectOfType<leaderboard_implementation>().submit_scores(FindObjectOfType<GamePlayUI>().currScore);
 		}
 
-		// Each colour's chain unlocks at most one tier and only when the saved count equals the
-		// threshold exactly; a count that skips past 50, 200, 1000, 10000, 25000 or 100000 unlocks
-		// nothing for that tier here.
-		if(PlayerPrefs.GetInt("BlueZombieKilled",0)==100000){
+		// Each colour unlocks every tier its saved count has reached: 50, 200, 1000, 10000, 25000
+		// and 100000.
+		if(PlayerPrefs.GetInt("BlueZombieKilled",0)>=100000){
 			if(FindObjectOfType<leaderboard_implementation>()){ 
 				FindObjectOfType<leaderboard_implementation>().unlock_ach(24);
 			}
-		}else if(PlayerPrefs.GetInt("BlueZombieKilled",0)==25000){
+		}if(PlayerPrefs.GetInt("BlueZombieKilled",0)>=25000){
 			if(FindObjectOfType<leaderboard_implementation>()){ 
 				FindObjectOfType<leaderboard_implementation>().unlock_ach(20);
 			}
-		}else if(PlayerPrefs.GetInt("BlueZombieKilled",0)==10000){
+		}if(PlayerPrefs.GetInt("BlueZombieKilled",0)>=10000){
 			if(FindObjectOfType<leaderboard_implementation>()){ 
 				FindObjectOfType<leaderboard_implementation>().unlock_ach(16);
 			}
-		}else if(PlayerPrefs.GetInt("BlueZombieKilled",0)==1000){
+		}if(PlayerPrefs.GetInt("BlueZombieKilled",0)>=1000){
 			if(FindObjectOfType<leaderboard_implementation>()){ 
 				FindObjectOfType<leaderboard_implementation>().unlock_ach(12);
 			}
-		}else if(PlayerPrefs.GetInt("BlueZombieKilled",0)==200){
+		}if(PlayerPrefs.GetInt("BlueZombieKilled",0)>=200){
 			if(FindObjectOfType<leaderboard_implementation>()){ 
 				FindObjectOfType<leaderboard_implementation>().unlock_ach(8);
 			}
-		}else if(PlayerPrefs.GetInt("BlueZombieKilled",0)==50){
+		}if(PlayerPrefs.GetInt("BlueZombieKilled",0)>=50){
 			if(FindObjectOfType<leaderboard_implementation>()){ 
 				FindObjectOfType<leaderboard_implementation>().unlock_ach(4);
 			}
 		}
-		if(PlayerPrefs.GetInt("GreenZombieKilled",0)==100000){
+		if(PlayerPrefs.GetInt("GreenZombieKilled",0)>=100000){
 			if(FindObjectOfType<leaderboard_implementation>()){ 
 				FindObjectOfType<leaderboard_implementation>().unlock_ach(22);
 			}
-		}else if(PlayerPrefs.GetInt("GreenZombieKilled",0)==25000){
+		}if(PlayerPrefs.GetInt("GreenZombieKilled",0)>=25000){
 			if(FindObjectOfType<leaderboard_implementation>()){ 
 				FindObjectOfType<leaderboard_implementation>().unlock_ach(18);
 			}
-		}else if(PlayerPrefs.GetInt("GreenZombieKilled",0)==10000){
+		}if(PlayerPrefs.GetInt("GreenZombieKilled",0)>=10000){
 			if(FindObjectOfType<leaderboard_implementation>()){ 
 				FindObjectOfType<leaderboard_implementation>().unlock_ach(14);
 			}
-		}else if(PlayerPrefs.GetInt("GreenZombieKilled",0)==1000){
+		}if(PlayerPrefs.GetInt("GreenZombieKilled",0)>=1000){
 			if(FindObjectOfType<leaderboard_implementation>()){ 
 				FindObjectOfType<leaderboard_implementation>().unlock_ach(10);
 			}
-		}else if(PlayerPrefs.GetInt("GreenZombieKilled",0)==200){
+		}if(PlayerPrefs.GetInt("GreenZombieKilled",0)>=200){
 			if(FindObjectOfType<leaderboard_implementation>()){ 
 				FindObjectOfType<leaderboard_implementation>().unlock_ach(6);
 			}
-		}else if(PlayerPrefs.GetInt("GreenZombieKilled",0)==50){
+		}if(PlayerPrefs.GetInt("GreenZombieKilled",0)>=50){
 			if(FindObjectOfType<leaderboard_implementation>()){ 
 				FindObjectOfType<leaderboard_implementation>().unlock_ach(2);
 			}
 		}
-		if(PlayerPrefs.GetInt("GreyZombieKilled",0)==100000){
+		if(PlayerPrefs.GetInt("GreyZombieKilled",0)>=100000){
 			if(FindObjectOfType<leaderboard_implementation>()){ 
 				FindObjectOfType<leaderboard_implementation>().unlock_ach(23);
 			}
-		}else if(PlayerPrefs.GetInt("GreyZombieKilled",0)==25000){
+		}if(PlayerPrefs.GetInt("GreyZombieKilled",0)>=25000){
 			if(FindObjectOfType<leaderboard_implementation>()){ 
 				FindObjectOfType<leaderboard_implementation>().unlock_ach(19);
 			}
-		}else if(PlayerPrefs.GetInt("GreyZombieKilled",0)==10000){
+		}if(PlayerPrefs.GetInt("GreyZombieKilled",0)>=10000){
 			if(FindObjectOfType<leaderboard_implementation>()){ 
 				FindObjectOfType<leaderboard_implementation>().unlock_ach(15);
 			}
-		}else if(PlayerPrefs.GetInt("GreyZombieKilled",0)==1000){
+		}if(PlayerPrefs.GetInt("GreyZombieKilled",0)>=1000){
 			if(FindObjectOfType<leaderboard_implementation>()){ 
 				FindObjectOfType<leaderboard_implementation>().unlock_ach(11);
 			}
-		}else if(PlayerPrefs.GetInt("GreyZombieKilled",0)==200){
+		}if(PlayerPrefs.GetInt("GreyZombieKilled",0)>=200){
 			if(FindObjectOfType<leaderboard_implementation>()){ 
 				FindObjectOfType<leaderboard_implementation>().unlock_ach(7);
 			}
-		}else if(PlayerPrefs.GetInt("GreyZombieKilled",0)==50){
+		}if(PlayerPrefs.GetInt("GreyZombieKilled",0)>=50){
 			if(FindObjectOfType<leaderboard_implementation>()){ 
 				FindObjectOfType<leaderboard_implementation>().unlock_ach(3);
 			}
-		}if(PlayerPrefs.GetInt("HandZombieKilled",0)==100000){
+		}if(PlayerPrefs.GetInt("HandZombieKilled",0)>=100000){
 			if(FindObjectOfType<leaderboard_implementation>()){ 
 				FindObjectOfType<leaderboard_implementation>().unlock_ach(25);
 			}
-		}else if(PlayerPrefs.GetInt("HandZombieKilled",0)==25000){
+		}if(PlayerPrefs.GetInt("HandZombieKilled",0)>=25000){
 			if(FindObjectOfType<leaderboard_implementation>()){ 
 				FindObjectOfType<leaderboard_implementation>().unlock_ach(21);
 			}
-		}else if(PlayerPrefs.GetInt("HandZombieKilled",0)==10000){
+		}if(PlayerPrefs.GetInt("HandZombieKilled",0)>=10000){
 			if(FindObjectOfType<leaderboard_implementation>()){ 
 				FindObjectOfType<leaderboard_implementation>().unlock_ach(17);
 			}
-		}else if(PlayerPrefs.GetInt("HandZombieKilled",0)==1000){
+		}if(PlayerPrefs.GetInt("HandZombieKilled",0)>=1000){
 			if(FindObjectOfType<leaderboard_implementation>()){ 
 				FindObjectOfType<leaderboard_implementation>().unlock_ach(13);
 			}
-		}else if(PlayerPrefs.GetInt("HandZombieKilled",0)==200){
+		}if(PlayerPrefs.GetInt("HandZombieKilled",0)>=200){
 			if(FindObjectOfType<leaderboard_implementation>()){ 
 				FindObjectOfType<leaderboard_implementation>().unlock_ach(9);
 			}
-		}else if(PlayerPrefs.GetInt("HandZombieKilled",0)==50){
+		}if(PlayerPrefs.GetInt("HandZombieKilled",0)>=50){
 			if(FindObjectOfType<leaderboard_implementation>()){ 
 				FindObjectOfType<leaderboard_implementation>().unlock_ach(5);
 			}

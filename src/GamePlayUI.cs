@@ -141,7 +141,7 @@ public class GamePlayUI : MonoBehaviour {
 				counter_time += Time.deltaTime;
 
 				string minutes = Mathf.Floor(counter_time/60).ToString("00");
-				string seconds = (counter_time%60).ToString("00");
+				string seconds = Mathf.Floor(counter_time%60).ToString("00");
 				lbl_time.text = (minutes+":"+seconds).ToString();
 			}
 			else
@@ -256,10 +256,15 @@ public class GamePlayUI : MonoBehaviour {
         if (PlayerPrefs.GetInt("TotalAirStrikes", 0) >= 1)
         {
             PlayerPrefs.SetInt("TotalAirStrikes",PlayerPrefs.GetInt("TotalAirStrikes")-1);
-            // Every Zombie and Hand is counted through ZombieKilledCounter. Each is destroyed
-            // after 0.5 s so its fade tween can play.
+            // Every Zombie and Hand not already killed is marked killed and counted through
+            // ZombieKilledCounter. Each is destroyed after 0.5 s so its fade tween can play.
             foreach (GameObject i in GameObject.FindGameObjectsWithTag("Zombie"))
             {
+                if (i.GetComponent<ZombieMovement>().isThisZombieKilled)
+                    continue;
+                i.GetComponent<ZombieMovement>().isThisZombieKilled = true;
+                // Stopped, so one struck near the bottom does not also cost a life.
+                i.GetComponent<ZombieMovement>().movementFactor = 0;
                 i.gameObject.GetComponent<UISpriteAnimation>().enabled = false;
                 i.gameObject.GetComponent<UISprite>().spriteName = "die_00";
                 i.gameObject.GetComponent<TweenAlpha>().enabled = true;
@@ -268,11 +273,15 @@ public class GamePlayUI : MonoBehaviour {
             }
             foreach (GameObject i in GameObject.FindGameObjectsWithTag("Hand"))
             {
+                if (i.GetComponent<ZombieMovement>().isThisZombieKilled)
+                    continue;
+                i.GetComponent<ZombieMovement>().isThisZombieKilled = true;
                 i.gameObject.GetComponent<UISpriteAnimation>().enabled = false;
                 i.gameObject.GetComponent<UISprite>().spriteName = "die_00";
                 i.gameObject.GetComponent<TweenAlpha>().enabled = true;
                 // Hands are also stopped so they do not keep moving while they fade.
                 i.GetComponent<ZombieMovement>().movementFactor = 0;
+                i.GetComponent<ZombieMovement>().CancelInvoke("MethodToDestroyHand");
                 _refGameManager.ZombieKilledCounter();
                 Destroy(i.gameObject, 0.5f);
             }

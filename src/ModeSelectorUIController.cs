@@ -16,9 +16,9 @@ public class ModeSelectorUIController : MonoBehaviour {
 	void Start () {
 
 	int a = 	PlayerPrefs.GetInt("TotalUnlockedStages",1);
-		// Above 10 both buttons look open. From 6 to 10 only survival does. At 5 or fewer both
-		// show keep-out.
-		if(a > 10)
+		// From 10 both buttons look open. From 5 to 9 only survival does. Below 5 both show
+		// keep-out, as the mode buttons start nothing then.
+		if(a >= 10)
 		{
 			btnSprite[0].normalSprite = "time-mode";
 			btnSprite[0].hoverSprite = "time-mode_press";
@@ -27,7 +27,7 @@ public class ModeSelectorUIController : MonoBehaviour {
 			btnSprite[1].hoverSprite = "survival-mode_press";
 			btnSprite[1].pressedSprite = "survival-mode_press";
 		}
-		else if(a <= 10 && a > 5)
+		else if(a < 10 && a >= 5)
 		{
 			btnSprite[0].normalSprite = "keep-out";
 			btnSprite[0].hoverSprite = "keep-out_press";

@@ -11,7 +11,7 @@ public class ZombieMovement : MonoBehaviour
 
     GameManager _refGameManger;
  
-    private bool isThisZombieKilled;
+    [HideInInspector] public bool isThisZombieKilled;
    [HideInInspector] public float movementFactor = 1f;
     private bool isRight, isLeft;
     /// <summary>
@@ -117,10 +117,12 @@ public class ZombieMovement : MonoBehaviour
         if (randomValue == 0 || randomValue==1||randomValue==2||randomValue==3)
         {
             isLeft = true;
+            isRight = false;
         }
         else if (randomValue == 4 || randomValue==5||randomValue==6||randomValue==7)
         {
             isRight = true;
+            isLeft = false;
         }
 
     }
@@ -200,6 +202,8 @@ public class ZombieMovement : MonoBehaviour
 				movementFactor = 0f;
 				isThisZombieKilled = true;
 				_refGameManger.ZombieKilledCounter ();
+				// A hand killed here is not charged a life by its timer.
+				CancelInvoke("MethodToDestroyHand");
 				this.gameObject.GetComponent<Collider>().enabled=false;
                 blood.SetActive(true);
                 this.gameObject.GetComponent<UISpriteAnimation>().enabled=false;

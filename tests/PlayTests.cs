@@ -57,6 +57,13 @@ public class PlayTests : Play
 		Assert.Equal (2, PlayerPrefs.GetInt ("TotalUnlockedStages"));
 		Assert.Equal (manager.totalLives, PlayerPrefs.GetInt ("StarsAchievedInThisLevel_1"));
 		Assert.Equal (1f, ui.lbl_waveNo.value);
+
+		// On the next stage a kill again brings on the next zombie at once.
+		Click ("GameCompleted", "Next");
+		Assert.True (WaitFor (() => First ("Zombie") != null, 1));
+		int spawned = Find<EnemySpawner> ().counter;
+		Tap (First ("Zombie"));
+		Assert.Equal (spawned + 1, Find<EnemySpawner> ().counter);
 	}
 
 	/// <summary>Taps the hostile creatures about to reach the bottom, a frame at a time.</summary>
@@ -90,6 +97,21 @@ public class PlayTests : Play
 		Assert.True (WaitFor (() => manager.totalLives == 2, 15));
 		Assert.True (Defend (() => Shown ("GameCompleted"), 90));
 		Assert.Equal (2, PlayerPrefs.GetInt ("StarsAchievedInThisLevel_2"));
+
+		// On stage 6 the last hostile reaches the bottom while a neighbour still falls: the stage waits for it.
+		NewStart ();
+		UnityEngine.Random.seed = 10;
+		PlayerPrefs.SetInt ("TotalUnlockedStages", 6);
+		Start ();
+		StartStory (6);
+		manager = Find<GameManager> ();
+		EnemySpawner spawner = Find<EnemySpawner> ();
+		KillAll (() => spawner.isLastWave && spawner.counter == manager.zombieInSingleWave - 1, 120);
+		Assert.True (WaitFor (() => manager.totalLives == 2, 10));
+		Assert.NotNull (First ("Neighbours"));
+		Assert.False (Shown ("GameCompleted"));
+		Assert.True (WaitFor (() => Shown ("GameCompleted"), 3));
+		Assert.Null (First ("Neighbours"));
 	}
 
 	[Fact]
@@ -139,6 +161,14 @@ public class PlayTests : Play
 		int creatures = Creatures ().Length;
 		Wait (5);
 		Assert.Equal (creatures, Creatures ().Length);
+
+		// A long round keeps its pace at one spawn every 0.7 s at most.
+		Click ("GameOver", "Restart");
+		EnemySpawnerForSurvivalMode spawner = Find<EnemySpawnerForSurvivalMode> ();
+		Assert.True (KillAll (() => spawner.counter == 80, 120));
+		Wait (0.6f);
+		Assert.Equal (80, spawner.counter);
+		Assert.False (Shown ("GameOver"));
 	}
 
 	[Fact]
@@ -159,6 +189,14 @@ public class PlayTests : Play
 		Wait (25.2f);
 		Assert.True (Shown ("GameCompleted"));
 		Assert.True (Find<GameManager> ().isGameOver);
+
+		// A restart from the pause menu spawns at the first round's pace, not twice as often.
+		Click ("GameCompleted", "Restart");
+		Wait (3);
+		Click ("GamePlayUI", "Btn_Pause");
+		Click ("PausedMenu", "Restart");
+		Wait (10);
+		Assert.Equal (5, Find<EnemySpawnerForTimeTrialMode> ().counter);
 	}
 
 	[Fact]
@@ -166,7 +204,7 @@ public class PlayTests : Play
 	{
 		PlayerPrefs.SetInt ("TotalMeats", 1);
 		PlayerPrefs.SetInt ("TotalCurrent", 1);
-		PlayerPrefs.SetInt ("TotalAirStrikes", 1);
+		PlayerPrefs.SetInt ("TotalAirStrikes", 2);
 		Start ();
 		StartStory (1);
 		GamePlayUI ui = Find<GamePlayUI> ();
@@ -183,15 +221,21 @@ public class PlayTests : Play
 		Assert.True (lured.transform.position.y < y);
 		Assert.False (Shown ("Rolling"));
 
+		Assert.True (WaitFor (() => Array.Exists (GameObject.FindGameObjectsWithTag ("Zombie"), z => Camera.main.WorldToScreenPoint (z.transform.position).y < 110), 5));
 		GameObject[] zombies = GameObject.FindGameObjectsWithTag ("Zombie");
-		Assert.NotEmpty (zombies);
 		Click ("GamePlayUI", "Btn_AirStrike");
 		Assert.Equal (zombies.Length, manager.zombieKilled);
 		Assert.All (zombies, z => Assert.Equal ("die_00", z.GetComponent<UISprite> ().spriteName));
+		// A second strike while they fade counts only the zombies that came since.
+		int fresh = Array.FindAll (GameObject.FindGameObjectsWithTag ("Zombie"), Alive).Length;
+		Click ("GamePlayUI", "Btn_AirStrike");
+		Assert.Equal (zombies.Length + fresh, manager.zombieKilled);
 		Assert.Equal (0, PlayerPrefs.GetInt ("TotalAirStrikes"));
 		Assert.Equal (122f / 255f, ui.bombWala.color.r, 3);
 		Wait (0.6f);
 		Assert.All (zombies, z => Assert.False (z));
+		// Even the one struck near the bottom costs no life.
+		Assert.Equal (3, manager.totalLives);
 
 		GameObject[] onScreen = Array.FindAll (GameObject.FindGameObjectsWithTag ("Zombie"), Alive);
 		Assert.NotEmpty (onScreen);
@@ -249,6 +293,8 @@ public class PlayTests : Play
 		UnityEngine.Random.seed = 2;
 		PlayerPrefs.SetInt ("TotalUnlockedStages", 6);
 		PlayerPrefs.SetInt ("GreenZombieKilled", 49);
+		// Passed 50 and 200 in rounds that did not end in game over.
+		PlayerPrefs.SetInt ("GreyZombieKilled", 210);
 		Start ();
 		StartStory (6);
 		GameManager manager = Find<GameManager> ();
@@ -266,6 +312,8 @@ public class PlayTests : Play
 		Assert.Equal (2, PlayerPrefs.GetInt ("ach_unlocked_1"));
 		Assert.Equal (2, PlayerPrefs.GetInt ("ach_unlocked_2"));
 		Assert.Equal (0, PlayerPrefs.GetInt ("ach_unlocked_4"));
+		Assert.Equal (2, PlayerPrefs.GetInt ("ach_unlocked_3"));
+		Assert.Equal (2, PlayerPrefs.GetInt ("ach_unlocked_7"));
 
 		Click ("GameOver", "Restart");
 		Assert.False (Shown ("GameOver"));
@@ -273,7 +321,7 @@ public class PlayTests : Play
 		Assert.Equal (3, manager.totalLives);
 		Assert.Equal (6, manager.selectedStageStoryMode);
 		Assert.True (First ("Zombie") || First ("Neighbours"));
-		Assert.True (WaitFor (() => First ("Neighbours") != null, 30));
+		Assert.True (KillAll (() => First ("Neighbours") != null, 30));
 		Tap (First ("Neighbours"));
 		Click ("GameOver", "Home");
 		Assert.True (Shown ("MainMenu"));

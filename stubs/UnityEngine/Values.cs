@@ -93,6 +93,11 @@ namespace UnityEngine
 		{
 			return (float)System.Math.Floor (f);
 		}
+
+		public static float Max (float a, float b)
+		{
+			return System.Math.Max (a, b);
+		}
 	}
 
 	public static class Random
