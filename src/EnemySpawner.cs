@@ -28,7 +28,7 @@ public class EnemySpawner : MonoBehaviour {
 	 public  int counter;
     public bool isLastWave;
 
-    private GameManager _refGameManger;
+    private GameManager _refGameManager;
 
     public GameObject skullEyes;
 	
@@ -37,9 +37,9 @@ public class EnemySpawner : MonoBehaviour {
 		
 	  isLastWave = false;
 
-		if (_refGameManger == null) {
+		if (_refGameManager == null) {
 				
-				_refGameManger = GameObject.FindGameObjectWithTag ("GameManager").GetComponent<GameManager> ();
+				_refGameManager = GameObject.FindGameObjectWithTag ("GameManager").GetComponent<GameManager> ();
 		
 			}
 	}
@@ -88,47 +88,47 @@ public class EnemySpawner : MonoBehaviour {
 		if (selectedLevel == 10 || selectedLevel > 0) {
 			
 			wavesNumberInSelectedLevel = totalZombiesInSeledtedLevel / 5;
-			_refGameManger.zombieInSingleWave = 5;
+			_refGameManager.zombieInSingleWave = 5;
            
 		}
         if (selectedLevel == 20 || selectedLevel > 10)
         {
 
             wavesNumberInSelectedLevel = totalZombiesInSeledtedLevel / 10;
-            _refGameManger.zombieInSingleWave = 10;
+            _refGameManager.zombieInSingleWave = 10;
            
         }
         if (selectedLevel == 30 || selectedLevel > 20)
         {
 
             wavesNumberInSelectedLevel = totalZombiesInSeledtedLevel / 15;
-            _refGameManger.zombieInSingleWave = 15;
+            _refGameManager.zombieInSingleWave = 15;
            
         }
         if (selectedLevel == 40 || selectedLevel > 30)
         {
 
             wavesNumberInSelectedLevel = totalZombiesInSeledtedLevel / 20;
-            _refGameManger.zombieInSingleWave = 20;
+            _refGameManager.zombieInSingleWave = 20;
            
         }
         if (selectedLevel == 50 || selectedLevel > 40)
         {
 
             wavesNumberInSelectedLevel = totalZombiesInSeledtedLevel / 25;
-            _refGameManger.zombieInSingleWave = 25;
+            _refGameManager.zombieInSingleWave = 25;
             
         }
         if (selectedLevel == 60 || selectedLevel > 50)
         {
 
             wavesNumberInSelectedLevel = totalZombiesInSeledtedLevel / 30;
-            _refGameManger.zombieInSingleWave = 30;
+            _refGameManager.zombieInSingleWave = 30;
            
         }
 
-	    // set wave number to gomeManger to display totalwave number in Ui
-	    _refGameManger.totalWaves = wavesNumberInSelectedLevel;
+	    // set wave number to GameManager to display totalwave number in Ui
+	    _refGameManager.totalWaves = wavesNumberInSelectedLevel;
 	   
 		// Decremented after the full count is shown in the UI, so this field counts the waves left
 		// after the current one.
@@ -148,11 +148,11 @@ public class EnemySpawner : MonoBehaviour {
         _refGamePlayUI = FindObjectOfType<GamePlayUI>();
         _refGamePlayUI.totalWaves = wavesNumberInSelectedLevel;
         // The current wave is not yet full, so spawn another zombie.
-        if (counter < _refGameManger.zombieInSingleWave  && wavesNumberInSelectedLevel > 0)
+        if (counter < _refGameManager.zombieInSingleWave  && wavesNumberInSelectedLevel > 0)
         {
             StartCoroutine(ZombieCoRoutineForGeneration());
         }
-        else if(counter == _refGameManger.zombieInSingleWave && wavesNumberInSelectedLevel > 0)
+        else if(counter == _refGameManager.zombieInSingleWave && wavesNumberInSelectedLevel > 0)
         {
            
             // The wave is full: reset the per-wave count and move to the next wave.
@@ -160,9 +160,9 @@ public class EnemySpawner : MonoBehaviour {
             wavesNumberInSelectedLevel--;
             currentwaveNo++;
 			// The game is over, so stop here without scheduling anything else.
-			if(_refGameManger.isGameStarts &&  ! _refGameManger.isGamePause && _refGameManger.isGameOver)
+			if(_refGameManager.isGameStarts &&  ! _refGameManager.isGamePause && _refGameManager.isGameOver)
 			{ return; }
-	        if (_refGameManger.isGameStarts && ! _refGameManger.isGamePause && !_refGameManger.isGameOver)
+	        if (_refGameManager.isGameStarts && ! _refGameManager.isGamePause && !_refGameManager.isGameOver)
 	        {
 		        // Only the last wave remains. It is delayed 4 seconds so the final-wave sequence
 		        // can start.
@@ -181,7 +181,7 @@ public class EnemySpawner : MonoBehaviour {
 		        }
 	        }
         }
-        else if (counter < _refGameManger.zombieInSingleWave && wavesNumberInSelectedLevel == 0 && isLastWave)
+        else if (counter < _refGameManager.zombieInSingleWave && wavesNumberInSelectedLevel == 0 && isLastWave)
         {
             StartCoroutine(ZombieCoRoutineForGeneration());
         }
@@ -253,7 +253,7 @@ public class EnemySpawner : MonoBehaviour {
     /// </summary>
     IEnumerator ZombieCoRoutineForGeneration()
     {
-        if (_refGameManger.isGameStarts && !_refGameManger.isGamePause && _refGameManger.isGameOver)
+        if (_refGameManager.isGameStarts && !_refGameManager.isGamePause && _refGameManager.isGameOver)
         {
             StopAllCoroutines();
             isCoROutineStarts = false;

@@ -6,12 +6,12 @@ using System.Collections;
 /// </summary>
 public class EnemySpawnerForSurvivalMode : MonoBehaviour {
 
-    private GameManager _refGameManger;
+    private GameManager _refGameManager;
 	
 	// Use this for initialization
 	void Start () {
-		if (_refGameManger == null) {			
-			 _refGameManger = GameObject.FindGameObjectWithTag ("GameManager").GetComponent<GameManager> ();		
+		if (_refGameManager == null) {			
+			 _refGameManager = GameObject.FindGameObjectWithTag ("GameManager").GetComponent<GameManager> ();		
 		}
 	}
 
@@ -36,7 +36,7 @@ public class EnemySpawnerForSurvivalMode : MonoBehaviour {
     {
 	    // When paused or over, the coroutine ends without re-scheduling, and spawning stops until
 	    // ZombieSpawner is called again.
-	    if (_refGameManger.isGameStarts && ! _refGameManger.isGamePause && !_refGameManger.isGameOver)
+	    if (_refGameManager.isGameStarts && ! _refGameManager.isGamePause && !_refGameManager.isGameOver)
 	    {
 	        int temp = Random.Range(1, 5);
 	        if (temp == 1 || temp == 3 || temp == 4)

@@ -5,11 +5,11 @@ using UnityEngine;
 /// the start of the scene, after GameOver's pattern.
 /// </summary>
 public class GameCompleted : MonoBehaviour {
-	private GameManager _refGameManger;
+	private GameManager _refGameManager;
 	private SoundManager _refSoundManager;
 
 	void Awake () {
-		_refGameManger=FindObjectOfType<GameManager>();
+		_refGameManager=FindObjectOfType<GameManager>();
 
 		if(_refSoundManager==null)
 		{
@@ -23,7 +23,7 @@ public class GameCompleted : MonoBehaviour {
 
 	public void Next(){
 		BtnClicked();
-		_refGameManger.Next();
+		_refGameManager.Next();
 		Destroy(gameObject);
 	}
 
@@ -32,7 +32,7 @@ public class GameCompleted : MonoBehaviour {
 			GameObject.Find("GoogleMobileAdsObj").SendMessage("ShowHeyzapInterstitials");
 		}
 		BtnClicked();
-		_refGameManger.Restart();
+		_refGameManager.Restart();
 		Destroy(gameObject);
 	}
 

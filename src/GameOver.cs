@@ -5,11 +5,11 @@ using UnityEngine;
 /// restart or return to the start of the scene.
 /// </summary>
 public class GameOver : MonoBehaviour {
-	private GameManager _refGameManger;
+	private GameManager _refGameManager;
 	private SoundManager _refSoundManager;
 	// Use this for initialization
 	void Awake () {
-		_refGameManger=FindObjectOfType<GameManager>();
+		_refGameManager=FindObjectOfType<GameManager>();
 		
 		if(_refSoundManager==null)
 		{			
@@ -31,8 +31,8 @@ public class GameOver : MonoBehaviour {
 			// survival events carry whichever stage was last set.
 			_refGoogleAnalytics.LogEvent(new EventHitBuilder()
 			                             .SetEventCategory("SmackZombiesFree_GameOver : ")
-			                             .SetEventAction("  "+_refGameManger.sel_mode)
-			                             .SetEventValue(_refGameManger.selectedStageStoryMode));
+			                             .SetEventAction("  "+_refGameManager.sel_mode)
+			                             .SetEventValue(_refGameManager.selectedStageStoryMode));
 			
 		}
 	}
@@ -164,7 +164,7 @@ public class GameOver : MonoBehaviour {
 			GameObject.Find("GoogleMobileAdsObj").SendMessage("ShowHeyzapInterstitials");
 		}
 		BtnClicked();
-		_refGameManger.Restart();
+		_refGameManager.Restart();
 		Destroy(gameObject);
 	}
 

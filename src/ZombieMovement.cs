@@ -9,7 +9,7 @@ public class ZombieMovement : MonoBehaviour
 
     [HideInInspector] public bool isGamePause = false, isGameStarts = false, isGameOver=false;
 
-    GameManager _refGameManger;
+    GameManager _refGameManager;
  
     [HideInInspector] public bool isThisZombieKilled;
    [HideInInspector] public float movementFactor = 1f;
@@ -24,9 +24,9 @@ public class ZombieMovement : MonoBehaviour
    public GameObject blood;
     void Start()
     {
-        if (_refGameManger == null)
+        if (_refGameManager == null)
         {
-            _refGameManger = GameObject.FindGameObjectWithTag("GameManager").GetComponent<GameManager>();
+            _refGameManager = GameObject.FindGameObjectWithTag("GameManager").GetComponent<GameManager>();
         }
 
 
@@ -42,9 +42,9 @@ public class ZombieMovement : MonoBehaviour
 	{
 		// If the timer fires while the game is paused or over, the hand is neither removed nor
 		// charged as a life.
-		if (_refGameManger.isGameStarts && !_refGameManger.isGamePause && !_refGameManger.isGameOver) 
+		if (_refGameManager.isGameStarts && !_refGameManager.isGamePause && !_refGameManager.isGameOver) 
 			{
-				_refGameManger.RemainingLives ();
+				_refGameManager.RemainingLives ();
 			blood.SetActive(true);
             this.gameObject.GetComponent<UISpriteAnimation>().enabled=false;
             this.gameObject.GetComponent<TweenAlpha>().enabled=true;
@@ -76,7 +76,7 @@ public class ZombieMovement : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-		if (_refGameManger.isGameStarts && !_refGameManger.isGamePause && !_refGameManger.isGameOver) {
+		if (_refGameManager.isGameStarts && !_refGameManager.isGamePause && !_refGameManager.isGameOver) {
 			// Type 9 and Hand objects never move here.
 			if (zombieType == 9 || this.gameObject.tag == "Hand")
 			return;
@@ -132,17 +132,17 @@ public class ZombieMovement : MonoBehaviour
             return;
         else
         {
-            if (_refGameManger.isGameStarts && !_refGameManger.isGamePause && !_refGameManger.isGameOver)
+            if (_refGameManager.isGameStarts && !_refGameManager.isGamePause && !_refGameManager.isGameOver)
             {
                 if (t.gameObject.tag == "Zombie")
                 {
-                    _refGameManger.ZombieKilledCounter();
+                    _refGameManager.ZombieKilledCounter();
                     Destroy(t.gameObject);
                 }
                 else if (t.gameObject.tag == "Neighbours")
                 {
-                    _refGameManger.isGameOver = true;
-                    _refGameManger.GameOver();
+                    _refGameManager.isGameOver = true;
+                    _refGameManager.GameOver();
                 }
 
             }
@@ -158,11 +158,11 @@ public class ZombieMovement : MonoBehaviour
         }
         else
         {
-            if (_refGameManger.isGameStarts && !_refGameManger.isGamePause && !_refGameManger.isGameOver)
+            if (_refGameManager.isGameStarts && !_refGameManager.isGamePause && !_refGameManager.isGameOver)
             {
                 movementFactor = 0f;
                isThisZombieKilled=true;
-                _refGameManger.ZombieKilledCounter();
+                _refGameManager.ZombieKilledCounter();
                 blood.SetActive(true);
                 this.gameObject.GetComponent<UISpriteAnimation>().enabled=false;
                 this.gameObject.GetComponent<TweenAlpha>().enabled=true;
@@ -198,10 +198,10 @@ public class ZombieMovement : MonoBehaviour
 			return;
 		}
 		else {
-			if (_refGameManger.isGameStarts && !_refGameManger.isGamePause && !_refGameManger.isGameOver) {
+			if (_refGameManager.isGameStarts && !_refGameManager.isGamePause && !_refGameManager.isGameOver) {
 				movementFactor = 0f;
 				isThisZombieKilled = true;
-				_refGameManger.ZombieKilledCounter ();
+				_refGameManager.ZombieKilledCounter ();
 				// A hand killed here is not charged a life by its timer.
 				CancelInvoke("MethodToDestroyHand");
 				this.gameObject.GetComponent<Collider>().enabled=false;
@@ -222,11 +222,11 @@ public class ZombieMovement : MonoBehaviour
     /// </summary>
     public void CollidedWithNeighours()
     {
-        if (_refGameManger.isGameStarts && !_refGameManger.isGamePause && !_refGameManger.isGameOver)
+        if (_refGameManager.isGameStarts && !_refGameManager.isGamePause && !_refGameManager.isGameOver)
         {
             movementFactor = 0f;
-            _refGameManger.isGameOver = true;
-            _refGameManger.GameOver();
+            _refGameManager.isGameOver = true;
+            _refGameManager.GameOver();
             blood.SetActive(true);
             this.gameObject.GetComponent<UISpriteAnimation>().enabled=false;
             this.gameObject.GetComponent<TweenAlpha>().enabled=true;
@@ -248,15 +248,15 @@ public class ZombieMovement : MonoBehaviour
             // zombie costs a life and is removed; a hand costs a life.
             if (this.gameObject.tag == "Neighbours")
             {
-                _refGameManger.friendlyZombieKilled++;
-                _refGameManger.StageCompletedChecker();
+                _refGameManager.friendlyZombieKilled++;
+                _refGameManager.StageCompletedChecker();
                 Destroy(this.gameObject);
             }
 			else if (this.gameObject.tag == "Hand") {
-				_refGameManger.RemainingLives();
+				_refGameManager.RemainingLives();
 			}
 			else if (this.gameObject.tag == "Zombie") {
-				_refGameManger.RemainingLives();
+				_refGameManager.RemainingLives();
 				Destroy(this.gameObject);
 			}
         }
