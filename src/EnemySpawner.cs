@@ -202,7 +202,7 @@ public class EnemySpawner : MonoBehaviour {
         }
 
         // Nothing is done unless a spawn coroutine has run at least once.
-        if (!isCoROutineStarts)
+        if (!isCoroutineStarts)
         {
             return;
         }
@@ -244,7 +244,7 @@ public class EnemySpawner : MonoBehaviour {
         }
     }
 
-    private bool isCoROutineStarts;
+    private bool isCoroutineStarts;
     private GamePlayUI _refGamePlayUI;
 
     /// <summary>
@@ -256,10 +256,10 @@ public class EnemySpawner : MonoBehaviour {
         if (_refGameManager.isGameStarts && !_refGameManager.isGamePause && _refGameManager.isGameOver)
         {
             StopAllCoroutines();
-            isCoROutineStarts = false;
+            isCoroutineStarts = false;
             yield break;
         }
-        isCoROutineStarts = true;
+        isCoroutineStarts = true;
 
         // Random.Range with ints excludes the upper bound. Here temp is 1 to 4, so three in four
         // spawns are hostile. Prefab EZ_01 to EZ_09 is chosen.
@@ -271,7 +271,7 @@ public class EnemySpawner : MonoBehaviour {
                 GameObject zombie = Instantiate(Resources.Load("Zombies/EZ_0" + Random.Range(1, 10)), new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
                 zombie.tag = "Zombie";
                 zombie.GetComponent<ZombieMovement>().ZombieLineSwitcher();
-                SetPostionsOfGeneratedZmobies(zombie);
+                SetPositionsOfGeneratedZombies(zombie);
             }
             else
             {
@@ -279,7 +279,7 @@ public class EnemySpawner : MonoBehaviour {
                 neighbours.tag = "Neighbours";
                 totalfriendlyZombieGenerated++;
                 neighbours.GetComponent<ZombieMovement>().ZombieLineSwitcher();
-                SetPostionsOfGeneratedZmobies(neighbours);
+                SetPositionsOfGeneratedZombies(neighbours);
             }
             
         }
@@ -292,7 +292,7 @@ public class EnemySpawner : MonoBehaviour {
 		        GameObject zombie = Instantiate(Resources.Load("Zombies/EZ_0" + Random.Range(1, 7)), new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
 		        zombie.tag = "Zombie";
 		        zombie.GetComponent<ZombieMovement>().ZombieLineSwitcher();
-		        SetPostionsOfGeneratedZmobies(zombie);
+		        SetPositionsOfGeneratedZombies(zombie);
 	        }
 	        else
 	        {
@@ -300,7 +300,7 @@ public class EnemySpawner : MonoBehaviour {
 		        neighbours.tag = "Neighbours";
 		        totalfriendlyZombieGenerated++;
 		        neighbours.GetComponent<ZombieMovement>().ZombieLineSwitcher();
-		        SetPostionsOfGeneratedZmobies(neighbours);
+		        SetPositionsOfGeneratedZombies(neighbours);
 	        }
             
         }
@@ -312,7 +312,7 @@ public class EnemySpawner : MonoBehaviour {
 		        GameObject zombie = Instantiate(Resources.Load("Zombies/EZ_0" + Random.Range(1, 6)), new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
 		        zombie.tag = "Zombie";
 		        zombie.GetComponent<ZombieMovement>().ZombieLineSwitcher();
-		        SetPostionsOfGeneratedZmobies(zombie);
+		        SetPositionsOfGeneratedZombies(zombie);
 	        }
 	        else
 	        {
@@ -320,7 +320,7 @@ public class EnemySpawner : MonoBehaviour {
 		        neighbours.tag = "Neighbours";
 		        totalfriendlyZombieGenerated++;
 		        neighbours.GetComponent<ZombieMovement>().ZombieLineSwitcher();
-		        SetPostionsOfGeneratedZmobies(neighbours);
+		        SetPositionsOfGeneratedZombies(neighbours);
 	        }
             
         }
@@ -332,7 +332,7 @@ public class EnemySpawner : MonoBehaviour {
 		        GameObject zombie = Instantiate(Resources.Load("Zombies/EZ_0" + Random.Range(1, 4)), new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
 		        zombie.tag = "Zombie";
 		        zombie.GetComponent<ZombieMovement>().ZombieLineSwitcher();
-		        SetPostionsOfGeneratedZmobies(zombie);
+		        SetPositionsOfGeneratedZombies(zombie);
 	        }
 	        else
 	        {
@@ -340,7 +340,7 @@ public class EnemySpawner : MonoBehaviour {
 		        neighbours.tag = "Neighbours";
 		        totalfriendlyZombieGenerated++;
 		        neighbours.GetComponent<ZombieMovement>().ZombieLineSwitcher();
-		        SetPostionsOfGeneratedZmobies(neighbours);
+		        SetPositionsOfGeneratedZombies(neighbours);
 	        }
             
         }
@@ -353,7 +353,7 @@ public class EnemySpawner : MonoBehaviour {
 		        GameObject zombie = Instantiate(Resources.Load("Zombies/EZ_0" + Random.Range(1, 3)), new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
 		        zombie.tag = "Zombie";
 		        zombie.GetComponent<ZombieMovement>().ZombieLineSwitcher();
-		        SetPostionsOfGeneratedZmobies(zombie);
+		        SetPositionsOfGeneratedZombies(zombie);
 	        }
 	        else if (temp == 2)
 	        {
@@ -361,7 +361,7 @@ public class EnemySpawner : MonoBehaviour {
 		        neighbours.tag = "Neighbours";
 		        totalfriendlyZombieGenerated++;
 		        neighbours.GetComponent<ZombieMovement>().ZombieLineSwitcher();
-		        SetPostionsOfGeneratedZmobies(neighbours);
+		        SetPositionsOfGeneratedZombies(neighbours);
 	        }
             
         }
@@ -373,7 +373,7 @@ public class EnemySpawner : MonoBehaviour {
 		        GameObject zombie = Instantiate(Resources.Load("Zombies/EZ_0" + Random.Range(1, 3)), new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
 		        zombie.tag = "Zombie";
 		        zombie.GetComponent<ZombieMovement>().ZombieLineSwitcher();
-		        SetPostionsOfGeneratedZmobies(zombie);
+		        SetPositionsOfGeneratedZombies(zombie);
 	        }
 	        else if (temp == 2)
 	        {
@@ -381,7 +381,7 @@ public class EnemySpawner : MonoBehaviour {
 		        neighbours.tag = "Neighbours";
 		        totalfriendlyZombieGenerated++;
 		        neighbours.GetComponent<ZombieMovement>().ZombieLineSwitcher();
-		        SetPostionsOfGeneratedZmobies(neighbours);
+		        SetPositionsOfGeneratedZombies(neighbours);
 	        }
             
         }
@@ -391,7 +391,7 @@ public class EnemySpawner : MonoBehaviour {
 	        GameObject zombie = Instantiate(Resources.Load("Zombies/EZ_0" + Random.Range(1, 3)), new Vector3(0, 0, 0),  Quaternion.Euler(0, 0, 0)) as GameObject;
 		    zombie.tag = "Zombie";
 		    zombie.GetComponent<ZombieMovement>().ZombieLineSwitcher();
-		    SetPostionsOfGeneratedZmobies(zombie);
+		    SetPositionsOfGeneratedZombies(zombie);
 		  
 	    }
       
@@ -423,7 +423,7 @@ public class EnemySpawner : MonoBehaviour {
 	/// Parents the zombie under the NGUI root, then sets its lane, speed and any pending meat-lure
 	/// effect.
 	/// </summary>
-	private void SetPostionsOfGeneratedZmobies(GameObject genZombies)
+	private void SetPositionsOfGeneratedZombies(GameObject genZombies)
 	{
 		genZombies.transform.parent = FindObjectOfType<UIRoot>().transform;
 		genZombies.transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);

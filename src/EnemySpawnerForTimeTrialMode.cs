@@ -45,7 +45,7 @@ public class EnemySpawnerForTimeTrialMode : MonoBehaviour {
 			        Quaternion.Euler(0, 0, 0)) as GameObject;
 		        zombie.tag = "Zombie";
 		        zombie.GetComponent<ZombieMovement>().ZombieLineSwitcher();
-		        SetPostionsOfGeneratedZmobies(zombie);
+		        SetPositionsOfGeneratedZombies(zombie);
 	        }
 	        else
 	        {
@@ -54,7 +54,7 @@ public class EnemySpawnerForTimeTrialMode : MonoBehaviour {
 				        GameObject;
 		        neighbours.tag = "Neighbours";
 		        neighbours.GetComponent<ZombieMovement>().ZombieLineSwitcher();
-		        SetPostionsOfGeneratedZmobies(neighbours);
+		        SetPositionsOfGeneratedZombies(neighbours);
 	        }
 	        counter++;
 	        // The delay drops by 0.03 s per spawn. After 10 spawns it is 2.1 s, and from 57 spawns
@@ -65,7 +65,7 @@ public class EnemySpawnerForTimeTrialMode : MonoBehaviour {
     }
    
 
-    private void SetPostionsOfGeneratedZmobies(GameObject genZombies)
+    private void SetPositionsOfGeneratedZombies(GameObject genZombies)
     {
         genZombies.transform.parent = FindObjectOfType<UIRoot>().transform;
         genZombies.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);

@@ -62,7 +62,7 @@ public class GameManager : MonoBehaviour
 				sel_mode = mode;
 
 				if (mode == 2) {
-						GamePlayUIGenertor (2);
+						GamePlayUIGenerator (2);
 
 						if (GameObject.FindGameObjectWithTag ("EnemySpawner")) {
 								GameObject.FindGameObjectWithTag ("EnemySpawner").GetComponent<EnemySpawnerForSurvivalMode> ().ZombieSpawner ();
@@ -73,7 +73,7 @@ public class GameManager : MonoBehaviour
 				}
 
 				if (mode == 3) {
-						GamePlayUIGenertor (3);
+						GamePlayUIGenerator (3);
 
 						if (GameObject.FindGameObjectWithTag ("EnemySpawner")) {
 								GameObject.FindGameObjectWithTag ("EnemySpawner").GetComponent<EnemySpawnerForTimeTrialMode> ().ZombieSpawner ();
@@ -94,7 +94,7 @@ public class GameManager : MonoBehaviour
 				selectedStageStoryMode = levelNumber;
 				// The UI must exist before the spawner starts, because spawning and kills report
 				// into GamePlayUI.
-				GamePlayUIGenertor ();
+				GamePlayUIGenerator ();
 
 				_refEnemySpawner = FindObjectOfType<EnemySpawner> ();
 				if (GameObject.FindGameObjectWithTag ("EnemySpawner")) {
@@ -312,7 +312,7 @@ public class GameManager : MonoBehaviour
 		/// Creates the in-game UI under the NGUI root at most once; a GamePlayUI already in the
 		/// scene is reused as is.
 		/// </summary>
-		private void GamePlayUIGenertor ()
+		private void GamePlayUIGenerator ()
 		{
 				if (FindObjectOfType<GamePlayUI> ()) {
 						return;
@@ -331,7 +331,7 @@ public class GameManager : MonoBehaviour
 				}
 		}
 
-		private void GamePlayUIGenertor (int mode)
+		private void GamePlayUIGenerator (int mode)
 		{
 				if (FindObjectOfType<GamePlayUI> ()) {
 						return;

@@ -11,7 +11,7 @@ public class SettingsMenu : MonoBehaviour {
 
 	int music;
 	int sound;
-	int viberation;
+	int vibration;
 	SoundManager _refSoundManager;
 
 	void Awake()
@@ -32,7 +32,7 @@ public class SettingsMenu : MonoBehaviour {
 
 		music = PlayerPrefs.GetInt("Music", 1);
 		sound = PlayerPrefs.GetInt("Sound", 1);
-		viberation = PlayerPrefs.GetInt("Vibration", 1);
+		vibration = PlayerPrefs.GetInt("Vibration", 1);
 		// Music on or off is applied as the main camera's audio volume, 1 or 0.
 		Camera.main.audio.volume = (float)music;
 
@@ -64,13 +64,13 @@ public class SettingsMenu : MonoBehaviour {
 			btn_sound.pressedSprite = "sound-mute_press";
 		}
 
-		if(viberation == 1)
+		if(vibration == 1)
 		{
 			btn_vibration.normalSprite = "vib";
 			btn_vibration.hoverSprite = "vib_press";
 			btn_vibration.pressedSprite = "vib_press";
 		}
-		else if(viberation == 0)
+		else if(vibration == 0)
 		{
 			btn_vibration.normalSprite = "vib-mute";
 			btn_vibration.hoverSprite = "vib-mute_press";
@@ -130,21 +130,21 @@ public class SettingsMenu : MonoBehaviour {
 	public void Btn_Viberation()
 	{
 		BtnClicked();
-		if(viberation == 0)
+		if(vibration == 0)
 		{
-			viberation = 1;
+			vibration = 1;
 			btn_vibration.normalSprite = "vib";
 			btn_vibration.hoverSprite = "vib_press";
 			btn_vibration.pressedSprite = "vib_press";
 		}
-		else if(viberation == 1)
+		else if(vibration == 1)
 		{
-			viberation = 0;
+			vibration = 0;
 			btn_vibration.normalSprite = "vib-mute";
 			btn_vibration.hoverSprite = "vib-mute_press";
 			btn_vibration.pressedSprite = "vib-mute_press";
 		}
-		PlayerPrefs.SetInt("Vibration", viberation);
+		PlayerPrefs.SetInt("Vibration", vibration);
 	}
 
 	void BtnClicked()
