@@ -69,9 +69,9 @@ public class EnemySpawner : MonoBehaviour {
 	/// Entry point for a level. It takes the level number, looks up its zombie total and builds the
 	/// waves.
 	/// </summary>
-	public void ZombieSpawner(int temp)
+	public void ZombieSpawner(int levelNumber)
 	{
-	    selectedLevel = temp;
+	    selectedLevel = levelNumber;
 		totalZombiesInSeledtedLevel = zombieCountInEachLevel [selectedLevel];
 		
 		WavesGenerator ();
@@ -261,12 +261,12 @@ public class EnemySpawner : MonoBehaviour {
         }
         isCoroutineStarts = true;
 
-        // Random.Range with ints excludes the upper bound. Here temp is 1 to 4, so three in four
+        // Random.Range with ints excludes the upper bound. Here roll is 1 to 4, so three in four
         // spawns are hostile. Prefab EZ_01 to EZ_09 is chosen.
         if(selectedLevel == 60 || (selectedLevel > 50))
         {
-            int temp = Random.Range(1, 5);
-            if(temp == 1 || temp == 3 || temp == 4)
+            int roll = Random.Range(1, 5);
+            if(roll == 1 || roll == 3 || roll == 4)
             {
                 GameObject zombie = Instantiate(Resources.Load("Zombies/EZ_0" + Random.Range(1, 10)), new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
                 zombie.tag = "Zombie";
@@ -285,9 +285,9 @@ public class EnemySpawner : MonoBehaviour {
         }
         else if (selectedLevel == 50 || (selectedLevel > 40))
 	    {
-	        // temp is 1 to 5, so 3 of 5 spawns are hostile and 2 of 5 are friendly.
-	        int temp = Random.Range(1, 6);
-	        if (temp == 1 || temp == 3 || temp == 4)
+	        // roll is 1 to 5, so 3 of 5 spawns are hostile and 2 of 5 are friendly.
+	        int roll = Random.Range(1, 6);
+	        if (roll == 1 || roll == 3 || roll == 4)
 	        {
 		        GameObject zombie = Instantiate(Resources.Load("Zombies/EZ_0" + Random.Range(1, 7)), new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
 		        zombie.tag = "Zombie";
@@ -306,8 +306,8 @@ public class EnemySpawner : MonoBehaviour {
         }
 	    else if (selectedLevel == 40 || (selectedLevel > 30))
 	    {
-	        int temp = Random.Range(1, 6);
-	        if (temp == 1 || temp == 3 || temp == 4)
+	        int roll = Random.Range(1, 6);
+	        if (roll == 1 || roll == 3 || roll == 4)
 	        {
 		        GameObject zombie = Instantiate(Resources.Load("Zombies/EZ_0" + Random.Range(1, 6)), new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
 		        zombie.tag = "Zombie";
@@ -326,8 +326,8 @@ public class EnemySpawner : MonoBehaviour {
         }
 	    else if (selectedLevel == 30 || (selectedLevel > 20))
 	    {
-	        int temp = Random.Range(1, 6);
-	        if (temp == 1 || temp == 3 || temp == 4)
+	        int roll = Random.Range(1, 6);
+	        if (roll == 1 || roll == 3 || roll == 4)
 	        {
 		        GameObject zombie = Instantiate(Resources.Load("Zombies/EZ_0" + Random.Range(1, 4)), new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
 		        zombie.tag = "Zombie";
@@ -346,16 +346,16 @@ public class EnemySpawner : MonoBehaviour {
         }
 	    else if (selectedLevel == 20 || (selectedLevel > 10))
 	    {
-	        // temp is 1 to 4 and only 2 gives a friendly, so one in four spawns is friendly.
-	        int temp = Random.Range(1, 5);
-	        if (temp == 1 || temp == 3 || temp == 4)
+	        // roll is 1 to 4 and only 2 gives a friendly, so one in four spawns is friendly.
+	        int roll = Random.Range(1, 5);
+	        if (roll == 1 || roll == 3 || roll == 4)
 	        {
 		        GameObject zombie = Instantiate(Resources.Load("Zombies/EZ_0" + Random.Range(1, 3)), new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
 		        zombie.tag = "Zombie";
 		        zombie.GetComponent<ZombieMovement>().ZombieLineSwitcher();
 		        SetPositionsOfGeneratedZombies(zombie);
 	        }
-	        else if (temp == 2)
+	        else if (roll == 2)
 	        {
 		        GameObject neighbours = Instantiate(Resources.Load("FriendlyZombie/FZ_00"), new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
 		        neighbours.tag = "Neighbours";
@@ -367,15 +367,15 @@ public class EnemySpawner : MonoBehaviour {
         }
 	    else if (selectedLevel == 10 || (selectedLevel > 5))
 	    {
-	        int temp = Random.Range(1, 5);
-	        if (temp == 1 || temp == 3 || temp == 4)
+	        int roll = Random.Range(1, 5);
+	        if (roll == 1 || roll == 3 || roll == 4)
 	        {
 		        GameObject zombie = Instantiate(Resources.Load("Zombies/EZ_0" + Random.Range(1, 3)), new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
 		        zombie.tag = "Zombie";
 		        zombie.GetComponent<ZombieMovement>().ZombieLineSwitcher();
 		        SetPositionsOfGeneratedZombies(zombie);
 	        }
-	        else if (temp == 2)
+	        else if (roll == 2)
 	        {
 		        GameObject neighbours = Instantiate(Resources.Load("FriendlyZombie/FZ_00"), new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
 		        neighbours.tag = "Neighbours";
@@ -399,20 +399,20 @@ public class EnemySpawner : MonoBehaviour {
 		// Counts spawns in the current wave. It is compared against zombieInSingleWave.
 		counter++;
 	
-		float temptime = 0.0f;
+		float spawnDelay = 0.0f;
 		if(isLastWave)
 		{
 			// The last wave halves the normal delay. At level 10 that is 2.2 s normally and 1.1 s
 			// in the last wave.
-			temptime = (2.50f - 0.03f*selectedLevel) - (2.50f - 0.03f*selectedLevel)/2;
+			spawnDelay = (2.50f - 0.03f*selectedLevel) - (2.50f - 0.03f*selectedLevel)/2;
 		}
 		else
 		{
 			// The delay shrinks by 0.03 s per level. Level 1 waits 2.47 s and level 60 waits 0.7
 			// s.
-			temptime = (2.50f - 0.03f*selectedLevel);
+			spawnDelay = (2.50f - 0.03f*selectedLevel);
 		}
-			yield return new WaitForSeconds(temptime);
+			yield return new WaitForSeconds(spawnDelay);
 			ZombieGeneratorFromWave();
 	
 
@@ -436,44 +436,44 @@ public class EnemySpawner : MonoBehaviour {
 		}
 		else
 		{
-			// temp is 1 to 9, so the -100 lane gets 1 in 9 spawns and each other lane gets 2 in 9.
-			int temp = Random.Range(1, 10);
-			if (temp == 1|| temp == 10)
+			// roll is 1 to 9, so the -100 lane gets 1 in 9 spawns and each other lane gets 2 in 9.
+			int roll = Random.Range(1, 10);
+			if (roll == 1|| roll == 10)
 			{
 				genZombies.transform.localPosition = new Vector3(-100, 330, 0);
 			}
-			else if (temp == 2 || temp == 6)
+			else if (roll == 2 || roll == 6)
 			{
 				genZombies.transform.localPosition = new Vector3(-50, 330, 0);
 			}
-			else if (temp == 3 || temp == 7)
+			else if (roll == 3 || roll == 7)
 			{
 				genZombies.transform.localPosition = new Vector3(0, 330, 0);
 			}
-			else if (temp == 4 || temp == 8)
+			else if (roll == 4 || roll == 8)
 			{
 				genZombies.transform.localPosition = new Vector3(50, 330, 0);
 			}
-			else if (temp == 5 ||temp== 9)
+			else if (roll == 5 ||roll== 9)
 			{
 				genZombies.transform.localPosition = new Vector3(100, 330, 0);
 			}
 
 		}
 		
-		float variable = 0.0f;
+		float speed = 0.0f;
 		if (isLastWave)
 		{
 			// Last-wave speed is 1.25 times the normal speed.
-			variable = (0.002f + 0.03f*(61+selectedLevel))/500.0f + ((0.002f + 0.03f*(61+selectedLevel))/500.0f)/4.0f;
+			speed = (0.002f + 0.03f*(61+selectedLevel))/500.0f + ((0.002f + 0.03f*(61+selectedLevel))/500.0f)/4.0f;
 		}
 		else
 		{
 			// At level 1 the speed is (0.002 + 0.03 × 62) / 500 ≈ 0.003724. Each level adds
 			// 0.00006.
-			variable = (0.002f + 0.03f*(61+selectedLevel))/500.0f ;
+			speed = (0.002f + 0.03f*(61+selectedLevel))/500.0f ;
 		}
-		genZombies.GetComponent<ZombieMovement>().movementFactor = variable;
+		genZombies.GetComponent<ZombieMovement>().movementFactor = speed;
 
         // A meat lure affects only the next zombie spawned, then it is cleared.
         if (ismeatlureEffected)

@@ -38,8 +38,8 @@ public class EnemySpawnerForSurvivalMode : MonoBehaviour {
 	    // ZombieSpawner is called again.
 	    if (_refGameManager.isGameStarts && ! _refGameManager.isGamePause && !_refGameManager.isGameOver)
 	    {
-	        int temp = Random.Range(1, 5);
-	        if (temp == 1 || temp == 3 || temp == 4)
+	        int roll = Random.Range(1, 5);
+	        if (roll == 1 || roll == 3 || roll == 4)
 	        {
 		        GameObject zombie = Instantiate(Resources.Load("Zombies/EZ_0" + Random.Range(1, 9)), new Vector3(0, 0, 0),
 			        Quaternion.Euler(0, 0, 0)) as GameObject;
@@ -76,26 +76,26 @@ public class EnemySpawnerForSurvivalMode : MonoBehaviour {
         }
         else
         {
-            // temp is 1 to 9, so the centre lane gets 3 in 9 spawns, the ±50 lanes 2 in 9 each,
+            // roll is 1 to 9, so the centre lane gets 3 in 9 spawns, the ±50 lanes 2 in 9 each,
             // and the ±100 lanes 1 in 9 each.
-            int temp = Random.Range(1, 10);
-            if (temp == 1)
+            int roll = Random.Range(1, 10);
+            if (roll == 1)
             {
                 genZombies.transform.localPosition = new Vector3(-100, 330, 0);
             }
-            else if (temp == 2 || temp == 6)
+            else if (roll == 2 || roll == 6)
             {
                 genZombies.transform.localPosition = new Vector3(-50, 330, 0);
             }
-            else if (temp == 3 || temp == 7 || temp == 8)
+            else if (roll == 3 || roll == 7 || roll == 8)
             {
                 genZombies.transform.localPosition = new Vector3(0, 330, 0);
             }
-            else if (temp == 4 || temp == 9)
+            else if (roll == 4 || roll == 9)
             {
                 genZombies.transform.localPosition = new Vector3(50, 330, 0);
             }
-            else if (temp == 5)
+            else if (roll == 5)
             {
                 genZombies.transform.localPosition = new Vector3(100, 330, 0);
             }

@@ -172,19 +172,19 @@ public class GameManager : MonoBehaviour
 
 
 
-				GameObject[] Zombie1 = GameObject.FindGameObjectsWithTag ("Zombie");
-				for (int i = 0; i < Zombie1.Length; i++) {
-						Destroy (Zombie1 [i]);
+				GameObject[] zombies = GameObject.FindGameObjectsWithTag ("Zombie");
+				for (int i = 0; i < zombies.Length; i++) {
+						Destroy (zombies [i]);
 				}
 
-				GameObject[] Neighbours = GameObject.FindGameObjectsWithTag ("Neighbours");
-				for (int i = 0; i < Neighbours.Length; i++) {
-						Destroy (Neighbours [i]);
+				GameObject[] neighbours = GameObject.FindGameObjectsWithTag ("Neighbours");
+				for (int i = 0; i < neighbours.Length; i++) {
+						Destroy (neighbours [i]);
 				}
 
-				GameObject[] Hand = GameObject.FindGameObjectsWithTag ("Hand");
-				for (int i = 0; i < Hand.Length; i++) {
-						Destroy (Hand [i]);
+				GameObject[] hands = GameObject.FindGameObjectsWithTag ("Hand");
+				for (int i = 0; i < hands.Length; i++) {
+						Destroy (hands [i]);
 				}
 
 
@@ -258,19 +258,19 @@ public class GameManager : MonoBehaviour
 		{
 
 
-				GameObject[] Zombie1 = GameObject.FindGameObjectsWithTag ("Zombie");
-				for (int i = 0; i < Zombie1.Length; i++) {
-						Destroy (Zombie1 [i]);
+				GameObject[] zombies = GameObject.FindGameObjectsWithTag ("Zombie");
+				for (int i = 0; i < zombies.Length; i++) {
+						Destroy (zombies [i]);
 				}
 		
-				GameObject[] Neighbours = GameObject.FindGameObjectsWithTag ("Neighbours");
-				for (int i = 0; i < Neighbours.Length; i++) {
-						Destroy (Neighbours [i]);
+				GameObject[] neighbours = GameObject.FindGameObjectsWithTag ("Neighbours");
+				for (int i = 0; i < neighbours.Length; i++) {
+						Destroy (neighbours [i]);
 				}
 		
-				GameObject[] Hand = GameObject.FindGameObjectsWithTag ("Hand");
-				for (int i = 0; i < Hand.Length; i++) {
-						Destroy (Hand [i]);
+				GameObject[] hands = GameObject.FindGameObjectsWithTag ("Hand");
+				for (int i = 0; i < hands.Length; i++) {
+						Destroy (hands [i]);
 				}
 		
 		
@@ -441,11 +441,11 @@ public class GameManager : MonoBehaviour
 						PlayerPrefs.SetInt ("TotalUnlockedStages", PlayerPrefs.GetInt ("TotalUnlockedStages", 1) + 1);
 				}
 
-				int temp = PlayerPrefs.GetInt ("StarsAchievedInThisLevel_" + selectedStageStoryMode, 0);
+				int savedStars = PlayerPrefs.GetInt ("StarsAchievedInThisLevel_" + selectedStageStoryMode, 0);
 
 				// Stars equal lives left (0 to 3) and only a better result is saved. Example:
 				// saved 2, finished with 3 lives, saves 3.
-				if (temp < totalLives) {
+				if (savedStars < totalLives) {
 						PlayerPrefs.SetInt ("StarsAchievedInThisLevel_" + selectedStageStoryMode, totalLives);
 				}
 		

@@ -35,9 +35,9 @@ public class GamePlayUI : MonoBehaviour {
     /// time-trial spawner. Mode 3 hides lives and level and shows the clock. Any other value
     /// changes nothing.
     /// </summary>
-    public void CheckMode(int xyz)
+    public void CheckMode(int mode)
     {
-        selectedMode = xyz;
+        selectedMode = mode;
         if (selectedMode==1)
         {
             lifes[0].gameObject.SetActive(true);
@@ -155,12 +155,12 @@ public class GamePlayUI : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Shows the first a life sprites. At zero lives it stores the run score, and it also writes
-	/// the high score on a tie.
+	/// Shows one life sprite for each life left. At zero lives it stores the run score, and it also
+	/// writes the high score on a tie.
 	/// </summary>
-	public void DisplayLifes(int a)
+	public void DisplayLifes(int lives)
 	{
-		remainingLifes = a;
+		remainingLifes = lives;
 		for (int i=0 ; i<lifes.Length ; i++) 
 		{
 			if(remainingLifes > i)
@@ -258,32 +258,32 @@ public class GamePlayUI : MonoBehaviour {
             PlayerPrefs.SetInt("TotalAirStrikes",PlayerPrefs.GetInt("TotalAirStrikes")-1);
             // Every Zombie and Hand not already killed is marked killed and counted through
             // ZombieKilledCounter. Each is destroyed after 0.5 s so its fade tween can play.
-            foreach (GameObject i in GameObject.FindGameObjectsWithTag("Zombie"))
+            foreach (GameObject zombie in GameObject.FindGameObjectsWithTag("Zombie"))
             {
-                if (i.GetComponent<ZombieMovement>().isThisZombieKilled)
+                if (zombie.GetComponent<ZombieMovement>().isThisZombieKilled)
                     continue;
-                i.GetComponent<ZombieMovement>().isThisZombieKilled = true;
+                zombie.GetComponent<ZombieMovement>().isThisZombieKilled = true;
                 // Stopped, so one struck near the bottom does not also cost a life.
-                i.GetComponent<ZombieMovement>().movementFactor = 0;
-                i.gameObject.GetComponent<UISpriteAnimation>().enabled = false;
-                i.gameObject.GetComponent<UISprite>().spriteName = "die_00";
-                i.gameObject.GetComponent<TweenAlpha>().enabled = true;
+                zombie.GetComponent<ZombieMovement>().movementFactor = 0;
+                zombie.gameObject.GetComponent<UISpriteAnimation>().enabled = false;
+                zombie.gameObject.GetComponent<UISprite>().spriteName = "die_00";
+                zombie.gameObject.GetComponent<TweenAlpha>().enabled = true;
                 _refGameManager.ZombieKilledCounter();
-                Destroy(i.gameObject, 0.5f);
+                Destroy(zombie.gameObject, 0.5f);
             }
-            foreach (GameObject i in GameObject.FindGameObjectsWithTag("Hand"))
+            foreach (GameObject hand in GameObject.FindGameObjectsWithTag("Hand"))
             {
-                if (i.GetComponent<ZombieMovement>().isThisZombieKilled)
+                if (hand.GetComponent<ZombieMovement>().isThisZombieKilled)
                     continue;
-                i.GetComponent<ZombieMovement>().isThisZombieKilled = true;
-                i.gameObject.GetComponent<UISpriteAnimation>().enabled = false;
-                i.gameObject.GetComponent<UISprite>().spriteName = "die_00";
-                i.gameObject.GetComponent<TweenAlpha>().enabled = true;
+                hand.GetComponent<ZombieMovement>().isThisZombieKilled = true;
+                hand.gameObject.GetComponent<UISpriteAnimation>().enabled = false;
+                hand.gameObject.GetComponent<UISprite>().spriteName = "die_00";
+                hand.gameObject.GetComponent<TweenAlpha>().enabled = true;
                 // Hands are also stopped so they do not keep moving while they fade.
-                i.GetComponent<ZombieMovement>().movementFactor = 0;
-                i.GetComponent<ZombieMovement>().CancelInvoke("MethodToDestroyHand");
+                hand.GetComponent<ZombieMovement>().movementFactor = 0;
+                hand.GetComponent<ZombieMovement>().CancelInvoke("MethodToDestroyHand");
                 _refGameManager.ZombieKilledCounter();
-                Destroy(i.gameObject, 0.5f);
+                Destroy(hand.gameObject, 0.5f);
             }
             AirStrikeBtnEnablerDisabler();
         }

@@ -96,15 +96,15 @@ public class InputManager : MonoBehaviour {
     {
         Vector3 screenPos = _uiCam.WorldToScreenPoint(posToGen);
 
-        GameObject _ObjToGen_combo = Instantiate(Resources.Load("UI/Noooo")
+        GameObject _ObjToGen_Noooo = Instantiate(Resources.Load("UI/Noooo")
                                                                  , screenPos
                                                                  , Quaternion.Euler(0, 0, 0)) as GameObject;
 
-        _ObjToGen_combo.transform.parent = FindObjectOfType<UIRoot>().transform;
+        _ObjToGen_Noooo.transform.parent = FindObjectOfType<UIRoot>().transform;
         screenPos.z = 0;
         Vector3 pos = UICamera.mainCamera.ScreenToWorldPoint(screenPos);
-        _ObjToGen_combo.transform.position = new Vector3(pos.x, pos.y, pos.z);
-        _ObjToGen_combo.transform.localScale = new Vector3(1, 1, 1);
+        _ObjToGen_Noooo.transform.position = new Vector3(pos.x, pos.y, pos.z);
+        _ObjToGen_Noooo.transform.localScale = new Vector3(1, 1, 1);
     }
 
     void HandSetVibrate()

@@ -129,22 +129,22 @@ public class MainMenuUIController : MonoBehaviour {
 				Destroy(FindObjectOfType<SettingsMenu>().gameObject);
 			}
 			// load store here
-			GameObject modeSelector = Instantiate(Resources.Load("UI/Store")
+			GameObject store = Instantiate(Resources.Load("UI/Store")
 			                                      ,new Vector3(0,0,0)
 			                                      ,Quaternion.Euler(0,0,0)) as GameObject;
-			modeSelector.transform.parent = FindObjectOfType<UIRoot>().transform;
-			modeSelector.transform.localPosition = new Vector3(0,0,0);
-			modeSelector.transform.localScale = new Vector3(1,1,1);
+			store.transform.parent = FindObjectOfType<UIRoot>().transform;
+			store.transform.localPosition = new Vector3(0,0,0);
+			store.transform.localScale = new Vector3(1,1,1);
 			Destroy(this.gameObject);
 		}
 		if(type == 2)
 		{
-			GameObject modeSelector = Instantiate(Resources.Load("UI/Help")
+			GameObject help = Instantiate(Resources.Load("UI/Help")
 			                                      ,new Vector3(0,0,0)
 			                                      ,Quaternion.Euler(0,0,0)) as GameObject;
-			modeSelector.transform.parent = FindObjectOfType<UIRoot>().transform;
-			modeSelector.transform.localPosition = new Vector3(0,0,0);
-			modeSelector.transform.localScale = new Vector3(1,1,1);
+			help.transform.parent = FindObjectOfType<UIRoot>().transform;
+			help.transform.localPosition = new Vector3(0,0,0);
+			help.transform.localScale = new Vector3(1,1,1);
 			Destroy(this.gameObject);
 		}
 	}

@@ -15,10 +15,10 @@ public class ModeSelectorUIController : MonoBehaviour {
 
 	void Start () {
 
-	int a = 	PlayerPrefs.GetInt("TotalUnlockedStages",1);
+	int unlockedStages = 	PlayerPrefs.GetInt("TotalUnlockedStages",1);
 		// From 10 both buttons look open. From 5 to 9 only survival does. Below 5 both show
 		// keep-out, as the mode buttons start nothing then.
-		if(a >= 10)
+		if(unlockedStages >= 10)
 		{
 			btnSprite[0].normalSprite = "time-mode";
 			btnSprite[0].hoverSprite = "time-mode_press";
@@ -27,7 +27,7 @@ public class ModeSelectorUIController : MonoBehaviour {
 			btnSprite[1].hoverSprite = "survival-mode_press";
 			btnSprite[1].pressedSprite = "survival-mode_press";
 		}
-		else if(a < 10 && a >= 5)
+		else if(unlockedStages < 10 && unlockedStages >= 5)
 		{
 			btnSprite[0].normalSprite = "keep-out";
 			btnSprite[0].hoverSprite = "keep-out_press";
@@ -51,12 +51,12 @@ public class ModeSelectorUIController : MonoBehaviour {
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{
 			// Escape goes back to the Store panel.
-			GameObject _ObjToGen_mainMenu = Instantiate(Resources.Load("UI/Store")
+			GameObject _ObjToGen_store = Instantiate(Resources.Load("UI/Store")
 			                                                         ,new Vector3(0,0,0)
 			                                                         ,Quaternion.Euler(0,0,0)) as GameObject;
-			_ObjToGen_mainMenu.transform.parent = FindObjectOfType<UIRoot>().transform;
-			_ObjToGen_mainMenu.transform.localPosition = new Vector3(0,0,0);
-			_ObjToGen_mainMenu.transform.localScale = new Vector3(1,1,1);
+			_ObjToGen_store.transform.parent = FindObjectOfType<UIRoot>().transform;
+			_ObjToGen_store.transform.localPosition = new Vector3(0,0,0);
+			_ObjToGen_store.transform.localScale = new Vector3(1,1,1);
 			Destroy(this.gameObject);
 		}
 	}
@@ -117,12 +117,12 @@ public class ModeSelectorUIController : MonoBehaviour {
 		
 		if(type == 1)
 		{
-			GameObject modeSelector = Instantiate(Resources.Load("UI/Stages_StoryMode")
+			GameObject stages = Instantiate(Resources.Load("UI/Stages_StoryMode")
 			                                      ,new Vector3(0,0,0)
 			                                      ,Quaternion.Euler(0,0,0)) as GameObject;
-			modeSelector.transform.parent = FindObjectOfType<UIRoot>().transform;
-			modeSelector.transform.localPosition = new Vector3(0,0,0);
-			modeSelector.transform.localScale = new Vector3(1,1,1);
+			stages.transform.parent = FindObjectOfType<UIRoot>().transform;
+			stages.transform.localPosition = new Vector3(0,0,0);
+			stages.transform.localScale = new Vector3(1,1,1);
 			Destroy(this.gameObject);
 		}
 		if(type == 2)
@@ -144,12 +144,12 @@ public class ModeSelectorUIController : MonoBehaviour {
 		}
         if (type == 4)
         {
-            GameObject modeSelector = Instantiate(Resources.Load("UI/MainMenu")
+            GameObject mainMenu = Instantiate(Resources.Load("UI/MainMenu")
                                                   , new Vector3(0, 0, 0)
                                                   , Quaternion.Euler(0, 0, 0)) as GameObject;
-            modeSelector.transform.parent = FindObjectOfType<UIRoot>().transform;
-            modeSelector.transform.localPosition = new Vector3(0, 0, 0);
-            modeSelector.transform.localScale = new Vector3(1, 1, 1);
+            mainMenu.transform.parent = FindObjectOfType<UIRoot>().transform;
+            mainMenu.transform.localPosition = new Vector3(0, 0, 0);
+            mainMenu.transform.localScale = new Vector3(1, 1, 1);
             Destroy(this.gameObject);
         }
 	}

@@ -73,10 +73,10 @@ public class Store : MonoBehaviour {
 		// screen.
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{
-			GameObject t = Instantiate(Resources.Load("UI/MainMenu"), new Vector3(0f, 0f, 0f), Quaternion.Euler(0f,0f,0f)) as GameObject;
-			t.transform.parent = FindObjectOfType<UIRoot>().transform;
-			t.transform.localPosition = new Vector3(0f, 0f, 0f);
-			t.transform.localScale = new Vector3(1f, 1f, 1f);
+			GameObject mainMenu = Instantiate(Resources.Load("UI/MainMenu"), new Vector3(0f, 0f, 0f), Quaternion.Euler(0f,0f,0f)) as GameObject;
+			mainMenu.transform.parent = FindObjectOfType<UIRoot>().transform;
+			mainMenu.transform.localPosition = new Vector3(0f, 0f, 0f);
+			mainMenu.transform.localScale = new Vector3(1f, 1f, 1f);
 			Destroy(this.gameObject);
 		}
 	}
@@ -133,10 +133,10 @@ public class Store : MonoBehaviour {
 	public void Btn_Play()
 	{
 		BtnClicked();
-		GameObject t = Instantiate(Resources.Load("UI/ModeSelector"), new Vector3(0f, 0f, 0f), Quaternion.Euler(0f,0f,0f)) as GameObject;
-		t.transform.parent = FindObjectOfType<UIRoot>().transform;
-		t.transform.localPosition = new Vector3(0f, 0f, 0f);
-		t.transform.localScale = new Vector3(1f, 1f, 1f);
+		GameObject modeSelector = Instantiate(Resources.Load("UI/ModeSelector"), new Vector3(0f, 0f, 0f), Quaternion.Euler(0f,0f,0f)) as GameObject;
+		modeSelector.transform.parent = FindObjectOfType<UIRoot>().transform;
+		modeSelector.transform.localPosition = new Vector3(0f, 0f, 0f);
+		modeSelector.transform.localScale = new Vector3(1f, 1f, 1f);
 		Destroy(this.gameObject);
 	}
 
@@ -145,10 +145,10 @@ public class Store : MonoBehaviour {
 	/// </summary>
 	void NotEnoughCoinsGenerator(Vector3 pos)
 	{
-		GameObject t = Instantiate(Resources.Load("UI/NotEnoughCoins"), new Vector3(0f, 0f, 0f), Quaternion.Euler(0f,0f,0f)) as GameObject;
-		t.transform.parent = FindObjectOfType<UIRoot>().transform;
-		t.transform.localPosition = pos;
-		t.transform.localScale = new Vector3(1f, 1f, 1f);
+		GameObject popup = Instantiate(Resources.Load("UI/NotEnoughCoins"), new Vector3(0f, 0f, 0f), Quaternion.Euler(0f,0f,0f)) as GameObject;
+		popup.transform.parent = FindObjectOfType<UIRoot>().transform;
+		popup.transform.localPosition = pos;
+		popup.transform.localScale = new Vector3(1f, 1f, 1f);
 	}
 
 	void BtnClicked()

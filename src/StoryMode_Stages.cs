@@ -42,21 +42,21 @@ public class StoryMode_Stages : MonoBehaviour {
 
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{
-			GameObject t = Instantiate(Resources.Load("UI/ModeSelector"), new Vector3(0f, 0f, 0f), Quaternion.Euler(0f,0f,0f)) as GameObject;
-			t.transform.parent = FindObjectOfType<UIRoot>().transform;
-			t.transform.localPosition = new Vector3(0f, 0f, 0f);
-			t.transform.localScale = new Vector3(1f, 1f, 1f);
+			GameObject modeSelector = Instantiate(Resources.Load("UI/ModeSelector"), new Vector3(0f, 0f, 0f), Quaternion.Euler(0f,0f,0f)) as GameObject;
+			modeSelector.transform.parent = FindObjectOfType<UIRoot>().transform;
+			modeSelector.transform.localPosition = new Vector3(0f, 0f, 0f);
+			modeSelector.transform.localScale = new Vector3(1f, 1f, 1f);
 			Destroy(this.gameObject);
 		}
 	}
 
-	public void StartGame(int x)
+	public void StartGame(int stage)
 	{
 		BtnClicked();
-		selectedStage = x;
+		selectedStage = stage;
 		if(FindObjectOfType<GameManager>())
 		{
-			// The first argument 1 is passed to LoadStage with the chosen stage.
+			// Mode 1 is story mode, started at the chosen stage.
 			FindObjectOfType<GameManager>().LoadStage(1, selectedStage);
 		}
 		Destroy(this.gameObject);
