@@ -126,8 +126,8 @@ public class GamePlayUI : MonoBehaviour {
 	void Update () {
 		// The wave count is the stage's, which the spawner gives GameManager. If it is 0, the float
 		// division gives NaN or infinity instead of throwing.
-		lbl_waveNo.value = (float)currentWave/(float)_refGameManager.totalWaves;
-		lbl_score.text = ("Score:\n" + currScore).ToString();
+		lbl_waveNo.value = (float)currentWave/_refGameManager.totalWaves;
+		lbl_score.text = "Score:\n" + currScore;
 
 		lbl_level.text = "Level:\n" + FindObjectOfType<GameManager>().selectedStageStoryMode.ToString();
 
@@ -142,7 +142,7 @@ public class GamePlayUI : MonoBehaviour {
 
 				string minutes = Mathf.Floor(counter_time/60).ToString("00");
 				string seconds = Mathf.Floor(counter_time%60).ToString("00");
-				lbl_time.text = (minutes+":"+seconds).ToString();
+				lbl_time.text = minutes+":"+seconds;
 			}
 			else
 			{
@@ -265,25 +265,25 @@ public class GamePlayUI : MonoBehaviour {
                 zombie.GetComponent<ZombieMovement>().isThisZombieKilled = true;
                 // Stopped, so one struck near the bottom does not also cost a life.
                 zombie.GetComponent<ZombieMovement>().movementFactor = 0;
-                zombie.gameObject.GetComponent<UISpriteAnimation>().enabled = false;
-                zombie.gameObject.GetComponent<UISprite>().spriteName = "die_00";
-                zombie.gameObject.GetComponent<TweenAlpha>().enabled = true;
+                zombie.GetComponent<UISpriteAnimation>().enabled = false;
+                zombie.GetComponent<UISprite>().spriteName = "die_00";
+                zombie.GetComponent<TweenAlpha>().enabled = true;
                 _refGameManager.ZombieKilledCounter();
-                Destroy(zombie.gameObject, 0.5f);
+                Destroy(zombie, 0.5f);
             }
             foreach (GameObject hand in GameObject.FindGameObjectsWithTag("Hand"))
             {
                 if (hand.GetComponent<ZombieMovement>().isThisZombieKilled)
                     continue;
                 hand.GetComponent<ZombieMovement>().isThisZombieKilled = true;
-                hand.gameObject.GetComponent<UISpriteAnimation>().enabled = false;
-                hand.gameObject.GetComponent<UISprite>().spriteName = "die_00";
-                hand.gameObject.GetComponent<TweenAlpha>().enabled = true;
+                hand.GetComponent<UISpriteAnimation>().enabled = false;
+                hand.GetComponent<UISprite>().spriteName = "die_00";
+                hand.GetComponent<TweenAlpha>().enabled = true;
                 // Hands are also stopped so they do not keep moving while they fade.
                 hand.GetComponent<ZombieMovement>().movementFactor = 0;
                 hand.GetComponent<ZombieMovement>().CancelInvoke("MethodToDestroyHand");
                 _refGameManager.ZombieKilledCounter();
-                Destroy(hand.gameObject, 0.5f);
+                Destroy(hand, 0.5f);
             }
             AirStrikeBtnEnablerDisabler();
         }

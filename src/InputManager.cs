@@ -35,7 +35,7 @@ public class InputManager : MonoBehaviour {
                     // and the third in a row adds 30.
                     combo += 1;
                     hit.transform.gameObject.GetComponent<ZombieMovement>().CollidedWithZombie();
-                    GenerateComboText(hit.transform.gameObject.transform.position);
+                    GenerateComboText(hit.transform.position);
                 }
 
                 if (hit.transform.gameObject.tag == "Hand")
@@ -47,14 +47,14 @@ public class InputManager : MonoBehaviour {
                     // Stops the pending timed removal, so a tapped hand is not removed a second
                     // time.
                     hit.transform.gameObject.GetComponent<ZombieMovement>().CancelInvoke("MethodToDestroyHand");
-                    GenerateComboText(hit.transform.gameObject.transform.position);
+                    GenerateComboText(hit.transform.position);
                 }
                 // Neighbours leave the combo as it is. Only a tap that hits no collider resets it.
                 if(hit.transform.gameObject.tag == "Neighbours")
                 {
                     ZombieSquasher();
                     HandSetVibrate();
-                    GenerateNoooText(hit.transform.gameObject.transform.position);
+                    GenerateNoooText(hit.transform.position);
                     hit.transform.gameObject.GetComponent<ZombieMovement>().CollidedWithNeighours();
                 }
 
@@ -79,10 +79,10 @@ public class InputManager : MonoBehaviour {
         // plane.
         screenPos.z = 0;
         Vector3 pos = UICamera.mainCamera.ScreenToWorldPoint(screenPos);
-        _ObjToGen_Combo.transform.position = new Vector3(pos.x, pos.y, pos.z);
+        _ObjToGen_Combo.transform.position = pos;
         _ObjToGen_Combo.transform.localScale = new Vector3(1, 1, 1);
 
-        _ObjToGen_Combo.GetComponent<UILabel>().text = ("Combo \n X:" + combo).ToString();
+        _ObjToGen_Combo.GetComponent<UILabel>().text = "Combo \n X:" + combo;
 
         if (FindObjectOfType<GamePlayUI>())
         {
@@ -103,7 +103,7 @@ public class InputManager : MonoBehaviour {
         _ObjToGen_Noooo.transform.parent = FindObjectOfType<UIRoot>().transform;
         screenPos.z = 0;
         Vector3 pos = UICamera.mainCamera.ScreenToWorldPoint(screenPos);
-        _ObjToGen_Noooo.transform.position = new Vector3(pos.x, pos.y, pos.z);
+        _ObjToGen_Noooo.transform.position = pos;
         _ObjToGen_Noooo.transform.localScale = new Vector3(1, 1, 1);
     }
 

@@ -34,7 +34,7 @@ public class SettingsMenu : MonoBehaviour {
 		sound = PlayerPrefs.GetInt("Sound", 1);
 		vibration = PlayerPrefs.GetInt("Vibration", 1);
 		// Music on or off is applied as the main camera's audio volume, 1 or 0.
-		Camera.main.audio.volume = (float)music;
+		Camera.main.audio.volume = music;
 
 		// A stored value other than 0 or 1 matches no branch, leaving the button's sprites
 		// unchanged.
@@ -103,7 +103,7 @@ public class SettingsMenu : MonoBehaviour {
 		}
 		PlayerPrefs.SetInt("Music", music);
 		// Applied at once so music stops or starts without reopening the menu.
-		Camera.main.audio.volume = (float)music;
+		Camera.main.audio.volume = music;
 	}
 
 	public void Btn_Sound()

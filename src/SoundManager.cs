@@ -20,7 +20,7 @@ public class SoundManager : MonoBehaviour {
 	void Start()
 	{
 		// Applies the saved music setting at scene start, before settings is ever opened.
-		Camera.main.audio.volume = (float)PlayerPrefs.GetInt("Music", 1);
+		Camera.main.audio.volume = PlayerPrefs.GetInt("Music", 1);
 	}
 
 	// Update is called once per frame

@@ -64,9 +64,9 @@ public class Store : MonoBehaviour {
 	void Update () {
 
 		// Labels are refreshed every frame so a purchase shows immediately.
-		lbl_meat.text = (meat+"/36").ToString();
-		lbl_current.text = (current+"/36").ToString();
-		lbl_airStrikes.text = (airStrikes+"/36").ToString();
+		lbl_meat.text = meat+"/36";
+		lbl_current.text = current+"/36";
+		lbl_airStrikes.text = airStrikes+"/36";
 		lbl_totalCoins.text = totalCoinsInStock.ToString();
 
 		// Back key returns to the main menu by building it under the UIRoot and removing this

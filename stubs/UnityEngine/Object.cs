@@ -103,10 +103,6 @@ namespace UnityEngine
 			get { return (Transform)parts [0]; }
 		}
 
-		public GameObject gameObject {
-			get { return this; }
-		}
-
 		public bool activeSelf {
 			get { return active; }
 		}
