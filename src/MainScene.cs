@@ -148,7 +148,7 @@ public static class MainScene
 		StoryMode_Stages stages = root.GetComponent<StoryMode_Stages> ();
 		stages.btns = new GameObject[] { Child ("Left", root, -200, -330), Child ("Right", root, 200, -330) };
 		stages.panels = new GameObject[3];
-		for (int p = 0; p < 3; p++) {
+		for (int p = 0; p < stages.panels.Length; p++) {
 			GameObject panel = Child ("Panel" + (p + 1), root, 500 * p, 0);
 			TweenPosition tween = panel.AddComponent<TweenPosition> ();
 			tween.duration = 3f / 60f;
@@ -164,7 +164,7 @@ public static class MainScene
 				number.text = index.ToString ();
 				clicked.lblIndex = number.gameObject;
 				clicked.stars = new GameObject[3];
-				for (int s = 0; s < 3; s++) {
+				for (int s = 0; s < clicked.stars.Length; s++) {
 					clicked.stars [s] = Child ("Star" + (s + 1), stage, -25 + 25 * s, -35);
 					clicked.stars [s].SetActive (false);
 				}
@@ -184,7 +184,7 @@ public static class MainScene
 		ui.lbl_time.gameObject.SetActive (false);
 		ui.lbl_waveNo = Child ("Wave", root, 180, 370).AddComponent<UISlider> ();
 		ui.lifes = new UISprite[3];
-		for (int i = 0; i < 3; i++) {
+		for (int i = 0; i < ui.lifes.Length; i++) {
 			ui.lifes [i] = Child ("Life" + (i + 1), root, 140 + 40 * i, 330).AddComponent<UISprite> ();
 		}
 		ui.meatWala = PowerUp ("Meat", root, -100);
